@@ -1,0 +1,21 @@
+using ZwSoft.ZwCAD.Geometry;
+
+namespace CadApiHelper.EditorInput
+{
+    /// <summary>
+    /// Six orthographic views, then four isometric views named by compass quadrant.
+    /// </summary>
+    public enum ViewDirection
+    {
+        Top,
+        Bottom,
+        Front,
+        Back,
+        Left,
+        Right,
+        SeIso,
+        SwIso,
+        NeIso,
+        NwIso
+    }
+}

@@ -1,0 +1,11 @@
+using WelraVo.Data.Model;
+
+namespace WelraVo.Data.Repositories
+{
+    /// <summary>
+    /// Uses only the generic operations of its base class.
+    /// </summary>
+    public class DistanciaMaxTuboVentiladorRepository : GenericRepository<DistanciaMaxTuboVentilador>
+    {
+    }
+}
