@@ -129,7 +129,7 @@ namespace WelraVo.Data.Repositories
                 }
 
                 //Get itemlinha
-                var itemlinha = db.Connection.Get<ItemLinha>(item.IdItemLinha);
+                var itemlinha = item.ItemLinha ?? new ItemLinhaRepository().GetById(item.IdItemLinha);
 
                 if (itemlinha != null)
                 {
