@@ -76,12 +76,17 @@ namespace GalviTor.Base.LR
             }
 
             string xml = License.GenerateXmStringl(license);
-            string directoryPath = DirectoryPathService.GetDirectoryLic();
+            string directoryPath = DirLc;
 
             if (string.IsNullOrEmpty(directoryPath) || !Directory.Exists(directoryPath))
                 return false;
 
             string text = Encrypt(xml);
+            if (text == null)
+            {
+                Erro = "Chave de criptografia inválida!!";
+                return false;
+            }
 
             string file = Path.Combine(directoryPath, string.Format("{0}.lic", license.Software));
             File.WriteAllText(file, text);

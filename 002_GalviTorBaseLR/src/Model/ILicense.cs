@@ -1,0 +1,10 @@
+namespace GalviTor.Base.Model
+{
+    /// <summary>
+    /// Licence data of one product.
+    /// </summary>
+    public interface ILicense
+    {
+        Software Software { get; }
+    }
+}
