@@ -18,8 +18,8 @@ namespace WelraVo.Data.Repositories
 
         /// <summary>
         /// Loads items joined to ItemLinha, and for each row fetches the Linha with its Grupo in an
-        /// extra query. Filtering then happens in memory, and blocks, outlets, diameter types and
-        /// ItemLinha are filled on the result.
+        /// extra query. Filtering then happens in memory, and blocks, outlets, diameter types,
+        /// sub-items and ItemLinha are filled on the result.
         /// </summary>
         public override IEnumerable<Item> GetAll(Expression<Func<Item, bool>> predicate = null)
         {
@@ -80,7 +80,7 @@ namespace WelraVo.Data.Repositories
         }
 
         /// <summary>
-        /// Fills Blocos with their Saidas, DiametroTipos and ItemLinha for each item. All items use
+        /// Fills Blocos with their Saidas, DiametroTipos, SubItems and ItemLinha for each item. All items use
         /// the same connection from Parallel.ForEach, and nested ForEach calls run for the blocks.
         /// </summary>
         private void GetItensRelationship(DbSession db, IEnumerable<Item> items)
@@ -126,6 +126,13 @@ namespace WelraVo.Data.Repositories
                 {
                     // Only the joined DiametroTipo of each link is kept, one per matching row.
                     item.DiametroTipos = diametroTipos.Select(x => x.DiametroTipo).ToList();
+                }
+
+                //SubItems
+                var subItems = db.Connection.Select<SubItem>(x => x.IdItem == item.Id);
+                if (subItems != null && subItems.Count() > 0)
+                {
+                    item.SubItems = subItems.ToList();
                 }
 
                 //Get itemlinha
