@@ -27,7 +27,7 @@ namespace WelraVo.Cadastro.Data
                 {
                     return false;
                 }
-                return Blocos.Any(x => x.Vista == Vista.XY);
+                return Blocos.Any(x => x.Vista == Vista.UnifilarXY);
             }
         }
 
@@ -39,7 +39,7 @@ namespace WelraVo.Cadastro.Data
                 {
                     return false;
                 }
-                return Blocos.Any(x => x.Vista == Vista.Z);
+                return Blocos.Any(x => x.Vista == Vista.UnifilarZ);
             }
         }
 

@@ -78,13 +78,13 @@ namespace WelraVo.Cadastro.Managers
         /// <summary>
         /// Registers each .dwg file in the block folder named "&lt;Codigo&gt;_*" as a Bloco of that
         /// item. Tube items are skipped, and so are names already in item.Blocos
-        /// (case-insensitive). Example: code 123 matches 123_TOP.dwg, which gets the view Topo.
+        /// (case-insensitive). Example: code 123 matches 123_TOP.dwg, which gets the view Superior.
         /// </summary>
         private static string AjusteAjustarBlocos()
         {
             var itens = WelraVoEntities.Instance.Items.GetAll();
 
-            var diretorio = new DirectoryInfo(DirectoryPathService.Instance.GetDirectoryPath(DirectoryEnum.Bloco));
+            var diretorio = new DirectoryInfo(DirectoryPathService.Instance.GetDirectoryPath(DirectoryEnum.Blocos));
 
             foreach (Item item in itens)
             {
@@ -122,7 +122,7 @@ namespace WelraVo.Cadastro.Managers
                 IdItem = id,
                 Nome = name,
                 Saidas = new List<Saida>(),
-                TipoInsercaoEnum = TipoInsercao.Unica,
+                TipoInsercaoEnum = TipoInsercao.Bloco,
                 VistaEnum = GetVista(name)
             };
         }
@@ -162,43 +162,43 @@ namespace WelraVo.Cadastro.Managers
 
         /// <summary>
         /// Takes the last "_"-separated token before the first dot and matches it
-        /// case-insensitively. A name without a dot, or with an unknown token, gives Adimensional.
+        /// case-insensitively. A name without a dot, or with an unknown token, gives Indefinida.
         /// </summary>
         private static Vista GetVista(string name)
         {
             var split = name.Split('.');
 
             if (split.Length <= 1)
-                return Vista.Adimensional;
+                return Vista.Indefinida;
 
             // Splitting at the first dot matters: 123_1.5_TOP.dwg yields "123_1", whose token "1"
-            // gives Topo, not TOP.
+            // gives Superior, not TOP.
             var based = split[0].Split('_').Last();
             switch (based.ToUpper())
             {
                 case "TOP":
                 case "1":
-                    return Vista.Topo;
+                    return Vista.Superior;
                 case "RIGHT":
                 case "2":
-                    return Vista.Direita;
+                    return Vista.LateralDireita;
                 case "LEFT":
                 case "3":
-                    return Vista.Esquerda;
+                    return Vista.LateralEsquerda;
                 case "FRONT":
                 case "4":
-                    return Vista.Frente;
+                    return Vista.Frontal;
                 case "BACK":
                 case "5":
-                    return Vista.Traz;
+                    return Vista.Posterior;
                 case "Z":
-                    return Vista.IsometricaNormal;
+                    return Vista.UnifilarZ;
                 case "XY":
-                    return Vista.IsometricaXY;
+                    return Vista.UnifilarXY;
                 case "ZI":
-                    return Vista.IsometricaInvertida;
+                    return Vista.UnifilarZInvertida;
                 default:
-                    return Vista.Adimensional;
+                    return Vista.Indefinida;
             }
         }
 
@@ -208,8 +208,8 @@ namespace WelraVo.Cadastro.Managers
         /// </summary>
         private static string VerificarAguaFriaQuenteBlocos()
         {
-            var vistasNormais = new List<Vista>() { Vista.Topo, Vista.Inferior, Vista.Direita, Vista.Frente, Vista.Traz, Vista.Esquerda };
-            var vistasUnifilarNormais = new List<Vista>() { Vista.IsometricaNormal, Vista.IsometricaXY, Vista.IsometricaInvertida };
+            var vistasNormais = new List<Vista>() { Vista.Superior, Vista.Inferior, Vista.LateralDireita, Vista.Frontal, Vista.Posterior, Vista.LateralEsquerda };
+            var vistasUnifilarNormais = new List<Vista>() { Vista.UnifilarZ, Vista.UnifilarXY, Vista.UnifilarZInvertida };
 
             ItensDb.Instance.Recarregar();
             var itens = ItensDb.Instance.Items.FindAll(x => x.ItemLinha.Linha.Grupo.Nome == "Água Fria" || x.ItemLinha.Linha.Grupo.Nome == "Água Quente");
@@ -227,7 +227,7 @@ namespace WelraVo.Cadastro.Managers
                     stringBuilder.AppendLine(item.Codigo + " - Sem Blocos Obrigatórios");
                 }
 
-                // Example: views Topo, Topo, Frente give 3 normal views.
+                // Example: views Superior, Superior, Frontal give 3 normal views.
                 var vistaNormal = blocos.Sum(x => vistasNormais.Count(c => c == x));
                 var vistaUnifilar = blocos.Sum(x => vistasUnifilarNormais.Count(c => c == x));
 
@@ -263,7 +263,7 @@ namespace WelraVo.Cadastro.Managers
                     stringBuilder.AppendLine(item.Codigo + " - Sem Blocos Obrigatórios");
                 }
 
-                if (!blocos.Contains(Vista.Topo))
+                if (!blocos.Contains(Vista.Superior))
                 { stringBuilder.AppendLine(item.Codigo + " - Sem Vista Superior!"); }
 
             }
@@ -296,7 +296,7 @@ namespace WelraVo.Cadastro.Managers
             ItensDb.Instance.Recarregar();
             var itens = ItensDb.Instance.Items.FindAll(x => x.QtBlocos == 0);
             // Replace is case-sensitive and replaces every occurrence of BLOCOS in the path.
-            string pathDw = DirectoryPathService.Instance.GetDirectoryPath(DirectoryEnum.Bloco).Replace("BLOCOS", "BLOCOS 3D");
+            string pathDw = DirectoryPathService.Instance.GetDirectoryPath(DirectoryEnum.Blocos).Replace("BLOCOS", "BLOCOS 3D");
 
             StringBuilder result = new StringBuilder();
             result.AppendLine("Codigo;Item;Bloco");
