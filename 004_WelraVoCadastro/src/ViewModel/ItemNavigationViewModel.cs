@@ -98,11 +98,11 @@ namespace WelraVo.Cadastro.ViewModel
 
         private void OnSalvarTudoCmd()
         {
-            // Each pass saves the first tab; only a successful save publishes the close event that
-            // removes it from Itens.
-            while (this.Itens.Count > 0)
+            // A copy is iterated because each successful save publishes a close event that removes
+            // the tab from Itens; a tab that fails validation stays open.
+            foreach (var item in this.Itens.ToList())
             {
-                Itens.FirstOrDefault().ItemDataContext.SalvarCommand.Execute();
+                item.ItemDataContext.SalvarCommand.Execute();
             }
         }
     }

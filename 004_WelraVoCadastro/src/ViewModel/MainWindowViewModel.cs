@@ -606,7 +606,7 @@ namespace WelraVo.Cadastro.ViewModel
             Erros = "";
             // Indice = Count + 1 places the new line after the existing ones. For example, three
             // lines give the new line Indice 4.
-            var linha = new LinhaWrapper(new Linha() { Grupo = Grupo.Model, Indice = Linhas.Count + 1 });
+            var linha = new LinhaWrapper(new Linha() { Grupo = Grupo.Model, IdGrupo = Grupo.Id, Indice = Linhas.Count + 1 });
 
             LinhaView linhaView = new LinhaView(linha.Model, false);
             var ret = linhaView.ShowDialog();
@@ -614,10 +614,7 @@ namespace WelraVo.Cadastro.ViewModel
             if (ret != true)
                 return;
 
-            // The foreign key is copied from the navigation property before saving, because the
-            // repository query filters lines by IdGrupo.
-            linha.Model.IdGrupo = linha.Model.Grupo.Id;
-            WelraVoEntities.Instance.Linhas.Add(linha.Model);
+            // LinhaView has already saved the line, with the IdGrupo given above.
             Linhas.Add(linha);
             Linha = Linhas.LastOrDefault();
         }
