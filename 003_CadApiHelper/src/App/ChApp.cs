@@ -122,18 +122,18 @@ namespace CadApiHelper.App
             Application.SetSystemVariable(name, value);
         }
 
-        public static Document Open(string filename, bool readOnly, string password)
+        public static ZwSoft.ZwCAD.ApplicationServices.Document Open(string filename, bool readOnly, string password)
         {
             // password is used only for protected drawings.
             return Application.DocumentManager.Open(filename, readOnly, password);
         }
 
-        public static Document Open(string filename, bool readOnly)
+        public static ZwSoft.ZwCAD.ApplicationServices.Document Open(string filename, bool readOnly)
         {
             return Application.DocumentManager.Open(filename, readOnly);
         }
 
-        public static Document Open(string filename)
+        public static ZwSoft.ZwCAD.ApplicationServices.Document Open(string filename)
         {
             return Application.DocumentManager.Open(filename);
         }

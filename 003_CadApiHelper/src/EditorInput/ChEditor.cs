@@ -218,7 +218,7 @@ public static class ChEditor
         return Application.DocumentManager.MdiActiveDocument.Database;
     }
 
-    public static Document GetDocument()
+    public static ZwSoft.ZwCAD.ApplicationServices.Document GetDocument()
     {
         return Application.DocumentManager.MdiActiveDocument;
     }

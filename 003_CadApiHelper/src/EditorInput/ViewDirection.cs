@@ -16,6 +16,11 @@ namespace CadApiHelper.EditorInput
         SeIso,
         SwIso,
         NeIso,
-        NwIso
+        NwIso,
+
+        /// <summary>
+        /// A direction that is none of the above.
+        /// </summary>
+        Unknown
     }
 }

@@ -5,6 +5,7 @@ namespace CadApiHelper.Geometry
     /// <summary>
     /// Line as Ax + By + C = 0, normalized so A is 1, or B is 1 when the line is horizontal.
     /// </summary>
+    [Serializable]
     public class ChBaseLine : IChBaseLine
     {
         

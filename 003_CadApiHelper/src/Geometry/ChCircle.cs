@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using CadApiHelper.Entities.Edit;
-using CadApiHelper.Entities.Sketch;
-using CadApiHelper.Structs;
 using ZwSoft.ZwCAD.DatabaseServices;
 using ZwSoft.ZwCAD.Geometry;
 

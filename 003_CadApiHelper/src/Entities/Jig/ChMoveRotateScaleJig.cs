@@ -4,7 +4,6 @@ using System.Linq;
 
 
 using CadApiHelper.Core;
-using CadApiHelper.Runtime;
 using CadApiHelper.Geometry;
 using CadApiHelper.EditorInput;
 
