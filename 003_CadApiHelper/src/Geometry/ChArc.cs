@@ -155,8 +155,8 @@ namespace CadApiHelper.Geometry
                 var aux = new List<double>();
                 double angle_mld;
 
-                // Midpoint uses the plain average of the two angles, so an arc crossing angle 0
-                // gets the midpoint of the complementary arc.
+                // Midpoint is the average of the two angles, half a turn on for an arc that
+                // crosses angle 0.
                 if (StartAngle > EndAngle)
                 {
                     aux.AddRange(new List<double> { EndAngle, StartAngle });
@@ -166,7 +166,7 @@ namespace CadApiHelper.Geometry
                     aux.AddRange(new List<double> { StartAngle, EndAngle });
                 }
 
-                angle_mld = ((aux[1] - aux[0]) / 2) + aux[0];
+                angle_mld = ((aux[1] - aux[0]) / 2) + aux[0] + (StartAngle > EndAngle ? Math.PI : 0);
 
                 return CenterPoint.PolarPoint(angle_mld, Radius);
             }

@@ -280,8 +280,7 @@ namespace CadApiHelper.Geometry
             {
                 var ponto1 = pts.FirstOrDefault();
                 var ponto2 = pts.LastOrDefault();
-                // The list still holds the circle hits, and new matches are appended after them,
-                // so the returned list can include points outside the arc.
+                pts.Clear();
                 return ChecksPointsInArcLimitsWithLineSegment(lineSegment, arc, ponto1, ponto2, pts);
             }
 

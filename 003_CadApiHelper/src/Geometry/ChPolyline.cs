@@ -167,8 +167,8 @@ namespace CadApiHelper.Geometry
                 {
                     Polyline polyline = entity.DbObject as Polyline;
                     // Reverses the entity when the sign of its signed area differs from the
-                    // requested winding, so that with clockwise true the area is positive.
-                    if (correctPolyline && (GetAlgebricAreaByPolyline(polyline) > 0) != clockwise)
+                    // requested winding; the signed area is negative for clockwise.
+                    if (correctPolyline && (GetAlgebricAreaByPolyline(polyline) < 0) != clockwise)
                     {
                         polyline.ReverseCurve();
                     }
@@ -767,13 +767,13 @@ namespace CadApiHelper.Geometry
 
         public bool RemoveLastPoint()
         {
-            // The vertex count as index takes the "last vertex" branch of RemovePointAt.
-            return RemovePointAt(GetVertices().Count());
+            return RemovePointAt(GetVertices().Count() - 1);
         }
 
         public bool RemovePointAt(int index)
         {
-            int vertices = GetVertices().Count();
+            // Index of the last vertex.
+            int vertices = GetVertices().Count() - 1;
           
             if (index > vertices || index < 0)
             {

@@ -201,9 +201,11 @@ namespace CadApiHelper.Geometry
                 if ((!ordenarSentidoHorario && pontosToFora > pontosToDentro) || 
                     (ordenarSentidoHorario && pontosToDentro > pontosToFora))
                 {
-                    // The whole group is flipped together, so its consecutive order is kept.
+                    // The whole group is flipped and its order reversed, so each segment still
+                    // starts where the previous one ends.
                     foreach (var item in grupo)
                         item.ChangeOrientation();
+                    grupo.Reverse();
                 }
             }
         }
@@ -222,6 +224,9 @@ namespace CadApiHelper.Geometry
                 if (grupo.Count >= 2)
                 {
                     var _line1 = grupo[0];
+                    // The first segment is turned to end where the second one meets it.
+                    if (_line1.StartPoint.Equals(grupo[1].StartPoint, 0.0025) || _line1.StartPoint.Equals(grupo[1].EndPoint, 0.0025))
+                        _line1.ChangeOrientation();
                     for (int i = 1; i < grupo.Count(); i++)
                     {
                         // Inverter orientação de pontos da line2
