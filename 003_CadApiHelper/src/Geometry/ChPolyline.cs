@@ -149,7 +149,7 @@ namespace CadApiHelper.Geometry
             bool correctPolyline = true, bool clockwise = true)
         {
             objectId = id;
-            using (var entity = new ChEditEntity(id, false))
+            using (var entity = new ChEditEntity(id, true))
             {
                 if (entity.DbObject == null)
                 {
@@ -167,7 +167,8 @@ namespace CadApiHelper.Geometry
                 {
                     Polyline polyline = entity.DbObject as Polyline;
                     // Reverses the entity when the sign of its signed area differs from the
-                    // requested winding; the signed area is negative for clockwise.
+                    // requested winding (negative for clockwise); nothing is committed, so the
+                    // drawing keeps its own winding.
                     if (correctPolyline && (GetAlgebricAreaByPolyline(polyline) < 0) != clockwise)
                     {
                         polyline.ReverseCurve();
