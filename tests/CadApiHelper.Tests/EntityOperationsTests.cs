@@ -1,0 +1,87 @@
+using System.Collections.Generic;
+using System.Linq;
+using CadApiHelper.Core;
+using CadApiHelper.Entities;
+using CadApiHelper.Groups;
+using CadApiHelper.Layer;
+using Xunit;
+using ZwSoft.ZwCAD.DatabaseServices;
+using static CadApiHelper.Tests.Drawing;
+
+namespace CadApiHelper.Tests
+{
+    /// <summary>
+    /// J12: operations on the drawing's entities through ChEntity and ChGroup.
+    /// </summary>
+    public class EntityOperationsTests
+    {
+        [Fact]
+        public void EntitiesAreAddedListedChangedExplodedAndDeleted()
+        {
+            New("J12.dwg");
+            var line = ChEntity.AddEntityToDatabase(new Line(Pt(0, 0), Pt(1, 0)));
+            Assert.Equal(ChEntityType.Line, ChEntity.GetEntity(line).GetType());
+            Assert.Null(ChEntity.GetEntity(new ChObjectId()));
+            Assert.Equal(2, ChEntity.AddEntitiesToDatabase(new[] { new Circle(), new Circle() }));
+
+            // One entity that fails rolls the whole batch back; the count is of those added before.
+            var again = ChEntity.GetEntity(line);
+            Assert.Equal(1, ChEntity.AddEntitiesToDatabase(new Entity[] { new Circle(), again }));
+            Assert.NotEmpty(ChEntity.GetErrors());
+            Assert.Equal(3, ChEntity.GetAllEntitiesFromDatabase().Count);
+
+            ChLayers.CreateLayer("Esgoto", 4);
+            Assert.True(ChEntity.SetColor(line, 1) && ChEntity.SetLayer(line, "Esgoto") && ChEntity.SetLineType(line, "Continuous"));
+            Assert.False(ChEntity.SetLayer(line, "NoSuchLayer"));
+            var changed = Get<Line>(line);
+            Assert.Equal((1, "Esgoto", "Continuous"), (changed.ColorIndex, changed.Layer, changed.Linetype));
+
+            var rectangle = ChCreateEntities.CreateRectangle(P(0, 0), P(4, 3), "Esgoto");
+            var pieces = ChEntity.Explode(rectangle);
+            Assert.Equal(4, pieces.Count);
+            Assert.All(pieces, id => Assert.Equal("Esgoto", Get<Line>(id).Layer));
+            Assert.Equal(8, ChEntity.GetAllEntitiesFromDatabase().Count);
+
+            Assert.True(ChEntity.DelEntity(rectangle));
+            ChEntity.DelEntities(pieces);
+            Assert.False(ChEntity.DelEntity(rectangle));
+            Assert.Equal(3, ModelSpace().Length);
+        }
+
+        [Fact]
+        public void XdataIsRegisteredWrittenPerApplicationAndReadBack()
+        {
+            New("J12x.dwg");
+            var line = ChEntity.AddEntityToDatabase(new Line(Pt(0, 0), Pt(1, 0)));
+            Assert.True(ChEntity.RegistryXdata(new[] { "WELRAVO", "WELRAVO" }));
+            Assert.Null(ChEntity.GetXdata(line));
+            Assert.True(ChEntity.SetXdata(line, "WELRAVO", new TypedValue(1001, "WELRAVO"), new TypedValue(1000, "tubo")));
+            // A new application is registered on the way; writing an application again replaces only its group.
+            Assert.True(ChEntity.SetXdata(line, "OUTRA", new TypedValue(1001, "OUTRA"), new TypedValue(1070, (short)7)));
+            Assert.True(ChEntity.SetXdata(line, "WELRAVO", new TypedValue(1001, "WELRAVO"), new TypedValue(1000, "conexao")));
+            Assert.Equal(new object[] { "OUTRA", (short)7, "WELRAVO", "conexao" }, ChEntity.GetXdata(line).AsArray().Select(v => v.Value));
+            Assert.Equal(new object[] { "OUTRA", (short)7 }, ChEntity.GetXdata(line, "OUTRA").AsArray().Select(v => v.Value));
+            Assert.Empty(ChEntity.GetXdata(line, "NENHUMA").AsArray());
+        }
+
+        [Fact]
+        public void GroupsAreCreatedNamedAndFoundFromTheirMembers()
+        {
+            New("J12g.dwg");
+            var ids = new ChObjectIdCollection
+            {
+                ChCreateEntities.CreateLine(P(0, 0), P(1, 0)),
+                ChCreateEntities.CreateCircle(P(0, 0), 1)
+            };
+            var group = ChGroup.CreateGroup("", true, ids);
+            var name = Get<Group>(group).Name;
+            Assert.StartsWith("G", name);
+            Assert.True(ChGroup.HasGroupName(name));
+            Assert.Equal((ObjectId)group, (ObjectId)ChGroup.GetIdGroup(name));
+            Assert.Equal(ids.Select(id => (ObjectId)id), ChGroup.GetItensGroup(name).Select(id => (ObjectId)id));
+            Assert.Equal(ids.Select(id => (ObjectId)id), ChGroup.GetItensGroup((ObjectId)ids[1]).Select(id => (ObjectId)id));
+            Assert.Null(ChGroup.GetItensGroup("NoSuchGroup"));
+            Assert.Null(ChGroup.GetItensGroup((ObjectId)ChCreateEntities.CreatePoint(P(5, 5))));
+        }
+    }
+}
