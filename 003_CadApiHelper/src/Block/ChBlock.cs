@@ -12,7 +12,7 @@ namespace CadApiHelper.Block
             List<Entity> collection = new List<Entity>();
             foreach (ChObjectId id in ids)
             {
-                Entity ent = CadApiHelper.Entities.ChEntity.GetEntity(id);
+                Entity ent = (Entity)CadApiHelper.Entities.ChEntity.GetEntity(id).Clone();
                 collection.Add(ent);
             }
             return CreateBlockAndInsert(collection, ref name, insertPoint, ref blockId, rotation, scale, origem);
@@ -88,6 +88,7 @@ namespace CadApiHelper.Block
             Database db = ZwSoft.ZwCAD.ApplicationServices.Application.DocumentManager.MdiActiveDocument.Database;
             ObjectIdCollection refs = new ObjectIdCollection();
             ObjectId id = new ObjectId();
+            ObjectId blockId;
 
             using (Transaction trans = db.TransactionManager.StartTransaction())
             {
@@ -98,7 +99,7 @@ namespace CadApiHelper.Block
                     blkTableRecord.Name = name;
                     blkTableRecord.Origin = new ZwSoft.ZwCAD.Geometry.Point3d(origem.X, origem.Y, origem.Z);
 
-                    blkTable.Add(blkTableRecord);
+                    blockId = blkTable.Add(blkTableRecord);
                     trans.AddNewlyCreatedDBObject(blkTableRecord, true);
 
                     foreach (Entity item in entities)
@@ -115,7 +116,7 @@ namespace CadApiHelper.Block
                 }
                 trans.Commit();
             }
-            return id;
+            return blockId;
         }
         /// <summary>
         /// Cria um nome de bloco válido
