@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using CadApiHelper.Core;
 using CadApiHelper.Entities;
+using CadApiHelper.Entities.Edit;
 using CadApiHelper.Groups;
 using CadApiHelper.Layer;
 using Xunit;
@@ -33,6 +34,11 @@ namespace CadApiHelper.Tests
             ChLayers.CreateLayer("Esgoto", 4);
             Assert.True(ChEntity.SetColor(line, 1) && ChEntity.SetLayer(line, "Esgoto") && ChEntity.SetLineType(line, "Continuous"));
             Assert.False(ChEntity.SetLayer(line, "NoSuchLayer"));
+            // An edit that is not committed is undone when it is disposed.
+            using (var edit = new ChEditEntity(line))
+            {
+                edit.DbObject.ColorIndex = 5;
+            }
             var changed = Get<Line>(line);
             Assert.Equal((1, "Esgoto", "Continuous"), (changed.ColorIndex, changed.Layer, changed.Linetype));
 
