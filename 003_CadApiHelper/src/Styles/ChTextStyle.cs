@@ -77,9 +77,8 @@ namespace CadApiHelper.Styles
             {
                 try
                 {
-                    // The table is opened ForRead but Add is called on it below, and any exception
-                    // that follows is swallowed.
-                    var table = tr.GetObject(acDatabase.TextStyleTableId, OpenMode.ForRead) as TextStyleTable;
+                    // Any exception that follows is swallowed.
+                    var table = tr.GetObject(acDatabase.TextStyleTableId, OpenMode.ForWrite) as TextStyleTable;
                     if (table != null && table.Has(styleName))
                     {
                         return table[styleName];
@@ -93,6 +92,7 @@ namespace CadApiHelper.Styles
                         tableRecord.Font = new FontDescriptor(fontName, false, false, 0, 0);
                         var objectId = table.Add(tableRecord);
                         tr.AddNewlyCreatedDBObject(tableRecord, true);
+                        tr.Commit();
                         return objectId;
                     }
                 }
@@ -100,8 +100,8 @@ namespace CadApiHelper.Styles
                 {
                 }
             }
-            // Reached only when the table is null or an exception was thrown; Commit is never
-            // called, so nothing is added on this path.
+            // Reached only when the table is null or an exception was thrown; nothing is
+            // committed, so nothing is added on this path.
             return null;
         }
     }
