@@ -54,9 +54,8 @@ namespace CadApiHelper
                         {
                             p.SetValue(obj,true);
                         }
+                        System.Diagnostics.Debugger.Launch();
                     }
-                    // Called on every run, not only in debug mode.
-                    System.Diagnostics.Debugger.Launch();
                     // Test methods must take no parameters; any exception thrown arrives wrapped
                     // in a TargetInvocationException.
                     methodTest.Method.Invoke(obj, new object[] {});

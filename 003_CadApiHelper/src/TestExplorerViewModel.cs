@@ -217,11 +217,10 @@ namespace CadApiHelper
             private string GetMessage(ChMethodTest test)
             {
                 StringBuilder sb = new StringBuilder();
-                // The parts are appended with no separators, so they appear as one line.
-                sb.Append("Name: " + test.Name);
-                sb.Append($"Passed: {test.Passed}");
-                sb.Append("BaseMessage: " + test.BaseAssertMessage);
-                sb.Append("Message: " + test.Message);
+                sb.AppendLine("Name: " + test.Name);
+                sb.AppendLine($"Passed: {test.Passed}");
+                sb.AppendLine("BaseMessage: " + test.BaseAssertMessage);
+                sb.AppendLine("Message: " + test.Message);
                 sb.Append("Trace: " + test.Trace);
                 return sb.ToString();
             }
