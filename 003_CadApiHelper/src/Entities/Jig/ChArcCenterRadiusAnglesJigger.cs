@@ -157,7 +157,7 @@ namespace CadApiHelper.Entities.Jig {
                     // result.
                     if (res.Status == CADEdt.PromptStatus.Cancel || res.Status == CADEdt.PromptStatus.Error)
                         break;
-                } while (keyJig.mCurJigFactorNumber++ <= 4);
+                } while (++keyJig.mCurJigFactorNumber <= 4);
                 if (res.Status != CADEdt.PromptStatus.OK)
                     return false;
             }
