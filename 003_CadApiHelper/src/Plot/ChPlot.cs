@@ -90,7 +90,7 @@ namespace CadApiHelper.Plot
                         {
                             foreach (var layoutName in orderLayoutsNames)
                             {
-                                var layout = layouts.Find(x => x.Name.ToUpper() == layoutName.ToUpper());
+                                var layout = layouts.Find(x => ((Layout)acTrans.GetObject(x.LayoutId, OpenMode.ForRead)).LayoutName.ToUpper() == layoutName.ToUpper());
                                 if (layout != null)
                                 {
                                     idCol.Add(layout.ObjectId);
