@@ -14,9 +14,6 @@ using ZwSoft.ZwCAD.DatabaseServices;
 using ZwSoft.ZwCAD.EditorInput;
 using ZwSoft.ZwCAD.Geometry;
 
-// The active drawing is the host's global state: tests that open drawings must not run side by side.
-[assembly: CollectionBehavior(DisableTestParallelization = true)]
-
 namespace CadApiHelper.Tests
 {
     /// <summary>

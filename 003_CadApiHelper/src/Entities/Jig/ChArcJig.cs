@@ -146,7 +146,7 @@ namespace CadApiHelper.Entities.Jig {
                         return false;
                     if(Arc.ObjectId.IsValid) {
                         if(Arc.ObjectId.IsResident) {
-                            using(var dbObj = new Edit.ChEditArc(Arc.ObjectId, false)) {
+                            using(var dbObj = new Edit.ChEditArc(Arc.ObjectId, true)) {
                                 if (dbObj.DbObject == null)
                                     return false;
                                 dbObj.DbObject.StartAngle = Arc.StartAngle;
@@ -155,11 +155,13 @@ namespace CadApiHelper.Entities.Jig {
                                 dbObj.DbObject.Radius = Arc.Radius;
                                 dbObj.Comit();
                                 ObjectId = Arc.ObjectId;
+                                tr.Commit();
                                 return true;
                             }
                         }
                     }
                     ObjectId = ChEntity.AddEntityToDatabase(Arc, null);
+                    tr.Commit();
                 }
                 catch {
                     return false;
