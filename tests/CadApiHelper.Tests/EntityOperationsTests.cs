@@ -6,7 +6,9 @@ using CadApiHelper.Entities.Edit;
 using CadApiHelper.Groups;
 using CadApiHelper.Layer;
 using Xunit;
+using ZwSoft.ZwCAD.ApplicationServices;
 using ZwSoft.ZwCAD.DatabaseServices;
+using ZwSoft.ZwCAD.EditorInput;
 using static CadApiHelper.Tests.Drawing;
 
 namespace CadApiHelper.Tests
@@ -52,6 +54,13 @@ namespace CadApiHelper.Tests
             ChEntity.DelEntities(pieces);
             Assert.False(ChEntity.DelEntity(rectangle));
             Assert.Equal(3, ModelSpace().Length);
+
+            // Copy clones the picked entity into model space; a cancelled pick copies nothing.
+            Application.DocumentManager.MdiActiveDocument.Editor.Answers.Enqueue(new PromptEntityResult(PromptStatus.OK, line, Pt(0, 0)));
+            ChEntity.Copy();
+            ChEntity.Copy();
+            var copy = Get<Line>(ModelSpace().Last());
+            Assert.Equal((4, 1, "Esgoto", Pt(1, 0)), (ModelSpace().Length, copy.ColorIndex, copy.Layer, copy.EndPoint));
         }
 
         [Fact]
