@@ -101,10 +101,12 @@ namespace CadApiHelper.Tests
             Assert.False(arc.IsOn(P(0, -1)));
             Assert.False(arc.IsOn(P(0.5, 0.5)));
 
-            // Through clockwise points the arc is the same, and keeps the caller's start and end.
+            // Through clockwise points the arc is the same, and keeps the caller's start and end;
+            // its bulge turns the other way, -1.
             var clockwise = ChArc.Create(P(-1, 0), P(0, 1), P(1, 0));
             AssertPoint(-1, 0, clockwise.StartPoint);
             Assert.Equal(Math.PI, clockwise.EndAngle, 9);
+            Assert.Equal(-1, clockwise.Bulge, 9);
 
             // From 270° counter-clockwise to 90°, across 0°: half a turn of radius 2 whose middle is (2,0).
             var across = ChArc.Create(P(0, 0), Math.PI / 2, P(0, 2), ChVector.Create(0, 0, 1), 2, 3 * Math.PI / 2, P(0, -2));

@@ -356,7 +356,8 @@ namespace CadApiHelper.Geometry
 
             var vector1 = ptTgPoint.GetVectorTo(ptDivPoint);
             // The Z of the cross product tells whether the three points turn clockwise; clockwise
-            // points are passed in reverse so the built arc always runs counterclockwise.
+            // points are passed in reverse so the built arc always runs counterclockwise, and the
+            // normal is turned down so that Bulge keeps the sign of the turn.
             var vector2 = vector1.CrossProduct(ptDivPoint.GetVectorTo(ptEdPoint));
 
             if (vector2.Z < 0.0)
@@ -371,7 +372,7 @@ namespace CadApiHelper.Geometry
             CenterPoint = tangentArc.Center.ToPoint();
             Radius = tangentArc.Radius;
             var oz = tangentArc.Normal;
-            Normal = new ChVector(oz.ToArray());
+            Normal = new ChVector((vector2.Z < 0.0 ? oz.Negate() : oz).ToArray());
             StartAngle = tangentArc.StartAngle;
             EndAngle = tangentArc.EndAngle;
 
