@@ -73,6 +73,11 @@ namespace CadApiHelper.Tests
             Assert.Equal(0, segment.PointRelationLinePosition(P(4, 6)), 9);
             Assert.False(segment.IsOn(P(4, 6)));
             AssertPoint(2, 2, segment.MidPoint);
+            // (0,0)-(6,8) and (3,4)-(9,12) share (3,4)-(6,8), found with the exact default tolerance 0.
+            var overlap = ChLineSegment.Create(P(0, 0), P(6, 8)).Overlap(ChLineSegment.Create(P(3, 4), P(9, 12)));
+            Assert.NotNull(overlap);
+            AssertPoint(3, 4, overlap.StartPoint);
+            AssertPoint(6, 8, overlap.EndPoint);
 
             // y = x meets x + y = 4 at (2,2); a vertical and a horizontal line meet at (2,1).
             IChPoint crossing = null;

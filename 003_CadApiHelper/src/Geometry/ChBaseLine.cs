@@ -311,7 +311,7 @@ namespace CadApiHelper.Geometry
 
         public virtual bool OnPoint(IChPoint point, double tolerance)
         {
-            if (Math.Abs(_a*point.X + _b*point.Y + _c) < tolerance)
+            if (Math.Abs(_a*point.X + _b*point.Y + _c) <= tolerance)
             {
                 return true;
             }
