@@ -265,6 +265,16 @@ namespace CadApiHelper.Tests
                 var twiceArea = square.Sum(l => l.StartPoint.X * l.EndPoint.Y - l.EndPoint.X * l.StartPoint.Y);
                 Assert.Equal(clockwise ? -8 : 8, twiceArea, 9);
             }
+
+            // An open chain given in order comes back as one chain: each segment starts where the one
+            // before ends.
+            var chain = ChSortLineSegments.SortConsecutiveLineSegments(new List<IChLineSegment>
+            {
+                ChLineSegment.Create(P(0, 0), P(1, 0)),
+                ChLineSegment.Create(P(1, 0), P(1, 1)),
+                ChLineSegment.Create(P(1, 1), P(2, 1)),
+            }).Single();
+            Assert.True(chain.Zip(chain.Skip(1), (line, next) => line.EndPoint.Equals(next.StartPoint)).All(joined => joined));
         }
 
         [Fact]
