@@ -159,12 +159,19 @@ namespace CadApiHelper.Tests
             Assert.Equal(new[] { "-0.866025;0.5", "0.866025;0.5" }, Xy(points));
             points.Clear();
             Assert.False(ChIntersectionHelper.IntersectionLineSegmentWithArc(ChLineSegment.Create(P(-2, -0.5), P(2, -0.5)), UpperHalfCircle(), points));
+            // From x = 0, y = 0.5 crosses the half circle once, at (√0.75, 0.5), added once; a segment
+            // far from the circle adds nothing.
+            Assert.True(ChIntersectionHelper.IntersectionLineSegmentWithArc(ChLineSegment.Create(P(0, 0.5), P(2, 0.5)), UpperHalfCircle(), points));
+            Assert.False(ChIntersectionHelper.IntersectionLineSegmentWithCircle(ChLineSegment.Create(P(5, 5), P(6, 5)), ChCircle.Create(P(0, 0), 1), points));
 
             // The circle of radius 5 about (8,0) meets the circle of the upper half arc of radius 5
-            // at (4,3) and (4,-3); only (4,3) is on the arc.
-            points.Clear();
+            // at (4,3) and (4,-3); only (4,3) is on the arc, and it joins the point found above.
             Assert.True(ChIntersectionHelper.IntersectionCircletWithArc(ChCircle.Create(P(8, 0), 5), UpperHalfCircle(5), points));
-            AssertPoint(4, 3, points.Single());
+            Assert.Equal(new[] { "0.866025;0.5", "4;3" }, Xy(points));
+
+            // The upper half of the unit circle and the lower half of the circle about (1,0): their
+            // circles meet at (0.5,±√0.75), each point on one arc only.
+            Assert.False(ChIntersectionHelper.IntersectionArctWithArc(UpperHalfCircle(), ChArc.Create(P(0, 0), P(1, -1), P(2, 0)), new List<IChPoint>()));
         }
 
         /// <summary>
