@@ -231,6 +231,24 @@ namespace CadApiHelper.Tests
             Assert.Equal(4, square.Area, 9);
             Assert.True(square.IsPointInside2D(P(1, 1)));
             Assert.False(square.IsPointInside2D(P(3, 1)));
+            Assert.True(square.Equals((object)new ChPolyline(points, true)));
+            // x = 1 crosses the bottom and the top sides.
+            var crossings = new List<IChPoint>();
+            Assert.True(square.IntersectWith(ChLineSegment.Create(P(1, -1), P(1, 3)), crossings));
+            Assert.Equal(new[] { "1;0", "1;2" }, Xy(crossings));
+            // A last point 1e-6 from the first closes the polyline, with no fifth segment.
+            var nearlyClosed = new ChPolyline(new List<IChPoint> { P(0, 0), P(2, 0), P(2, 2), P(0, 2), P(0.000001, 0) }, true);
+            Assert.Equal((true, 4), (nearlyClosed.Closed, nearlyClosed.CountSegments));
+            // A vertex added to the closed square goes before the closing vertex, (0,2)-(-1,1)-(0,0):
+            // area 4 + 1.
+            var grown = new ChPolyline(points, true);
+            grown.AddVertice(P(-1, 1));
+            Assert.Equal(5, grown.Area, 9);
+            // The square closed from (1,0), on its bottom side: FixVertices joins (0,0)-(1,0)-(2,0),
+            // and the square stays closed, 4 sides of length 8.
+            var fixedSquare = new ChPolyline(new List<IChPoint> { P(1, 0), P(2, 0), P(2, 2), P(0, 2), P(0, 0) }, true);
+            fixedSquare.FixVertices();
+            Assert.Equal((true, 4, 8.0), (fixedSquare.Closed, fixedSquare.CountSegments, fixedSquare.Length));
 
             // Removing the inner vertex (2,0) joins (0,0) to (2,2); then the last vertex, (0,2), goes
             // by its index, 2; then there is no vertex 2, and the last one goes.
