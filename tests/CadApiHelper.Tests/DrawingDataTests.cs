@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using CadApiHelper.Dictionary;
 using CadApiHelper.Entities;
+using CadApiHelper.Geometry;
 using Xunit;
 using ZwSoft.ZwCAD.DatabaseServices;
 using static CadApiHelper.Tests.Drawing;
@@ -56,6 +57,10 @@ namespace CadApiHelper.Tests
             Assert.Null(serializer.GetInstanceFromDictionary("WELRAVO", "nada"));
             serializer.AddRangeToDictionary(new ChDictionary("LISTA"), new[] { trecho, new Trecho { Nome = "AF-2" } }.ToList());
             Assert.Equal(new[] { "AF-1", "AF-2" }, serializer.GetListInstanceFromDictionary("LISTA").Select(t => t.Nome));
+            // An arc and a circle read back still valid.
+            var segments = new ZenviVanSerializable<IChSegment>();
+            segments.AddRangeToDictionary(new ChDictionary("SEGMENTOS"), new IChSegment[] { ChArc.Create(P(1, 0), P(0, 1), P(-1, 0)), ChCircle.Create(P(0, 0), 2) }.ToList());
+            Assert.Equal(new[] { true, true }, segments.GetListInstanceFromDictionary("SEGMENTOS").Select(s => s.IsValid));
 
             // Saved as 127-byte binary chunks after the application's name.
             var line = ChCreateEntities.CreateLine(P(0, 0), P(1, 0));

@@ -100,6 +100,8 @@ namespace CadApiHelper.Tests
             Assert.True(arc.IsOn(P(Math.Sqrt(0.5), Math.Sqrt(0.5))));
             Assert.False(arc.IsOn(P(0, -1)));
             Assert.False(arc.IsOn(P(0.5, 0.5)));
+            // Another arc through the same three points is equal.
+            Assert.True(arc.Equals(UpperHalfCircle()));
 
             // Through clockwise points the arc is the same, and keeps the caller's start and end.
             var clockwise = ChArc.Create(P(-1, 0), P(0, 1), P(1, 0));

@@ -14,10 +14,6 @@ namespace CadApiHelper.Geometry
     [Serializable]
     public class ChArc : IChArc
     {     
-        /// <summary>
-        /// Not serialized, so a deserialized arc has IsValid false until set.
-        /// </summary>
-        [NonSerialized]
         private bool isValid = true;
 
         #region Private Fields
@@ -523,9 +519,9 @@ namespace CadApiHelper.Geometry
                 this.StartAngle == other.StartAngle,
                 this.EndAngle == other.EndAngle,
 
-                this.StartPoint == other.StartPoint,
-                this.CenterPoint == other.CenterPoint,
-                this.EndPoint == other.EndPoint,
+                object.Equals(this.StartPoint, other.StartPoint),
+                object.Equals(this.CenterPoint, other.CenterPoint),
+                object.Equals(this.EndPoint, other.EndPoint),
             };
 
             return result.TrueForAll(x => x == true);

@@ -18,11 +18,6 @@ namespace CadApiHelper.Geometry
         /// </summary>
         private IChPoint _center = new ChPoint();
 
-        /// <summary>
-        /// Not serialized, so a deserialized circle has the default false here instead of the
-        /// initializer's true.
-        /// </summary>
-        [NonSerialized]
         private bool _isValid = true;
 
         private double _radius;
