@@ -82,6 +82,15 @@ namespace CadApiHelper.Tests
             AssertPoint(2, 1, crossing);
             Assert.False(new ChBaseLine(P(0, 0), P(1, 1)).InterseptPoint(new ChBaseLine(P(0, 1), P(1, 2)), ref crossing));
             Assert.True(new ChBaseLine(P(0, 0), P(1, 1)).IsPerpendicular(new ChBaseLine(P(0, 4), P(4, 0))));
+
+            // (0,0)-(100,0.00005) is near-horizontal, scaled by B = 100 into A = -5e-7, B = 1, C = 0,
+            // so its own end point is on it.
+            Assert.True(new ChBaseLine(P(0, 0), P(100, 0.00005)).OnPoint(P(100, 0.00005)));
+            // y = 0 and y = 5 are 5 apart.
+            Assert.Equal(5, new ChBaseLine(P(0, 0), P(1, 0)).DistanceToReta(new ChBaseLine(P(0, 5), P(1, 5))), 9);
+            // On y = -x, √2 either side of the origin: (1,-1) and (-1,1).
+            var opposite = new ChBaseLine(P(0, 0), P(1, -1)).DiametricallyOppositePoints(P(0, 0), Math.Sqrt(2));
+            Assert.Equal(new[] { "-1;1", "1;-1" }, Xy(new[] { opposite.Item1, opposite.Item2 }));
         }
 
         [Fact]

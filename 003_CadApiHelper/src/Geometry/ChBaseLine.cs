@@ -176,10 +176,11 @@ namespace CadApiHelper.Geometry
                 return;
             }
 
-            // Near-horizontal lines are scaled by B instead; A is left near zero and not reset.
+            // Near-horizontal lines are scaled by B instead, A with it.
             if ((Math.Abs(_a) < Tolerance) && (Math.Abs(_b) > Tolerance) && (_b != 1))
             {
                 var c = 1/_b;
+                _a *= c;
                 _b *= c;
                 _c *= c;
             }
@@ -212,11 +213,6 @@ namespace CadApiHelper.Geometry
         {
             double angle = VectorDiretor.Angle;
             angle = ChAngles.Normalize(angle);
-            // Folds angles above 270° so the two points stay symmetric around the reference point.
-            if (angle > ChAngles.RAD270)
-            {
-                angle = 2 * Math.PI - angle;
-            }
             var lado1 = ChPoint.Create(0, 0, 0);
             var lado2 = ChPoint.Create(0, 0, 0);
             lado1.X = referencePoint.X + Math.Cos(angle) * distance;
@@ -236,10 +232,9 @@ namespace CadApiHelper.Geometry
         public double DistanceToReta(IChBaseLine baseLine)
         {
             var r = Math.Sqrt(Math.Pow(A, 2) + Math.Pow(B, 2));
-            if (!IsParallel(baseLine) && r != 0)
+            if (IsParallel(baseLine) && r != 0)
             {
-                // Distance is computed only for lines that are not parallel, so parallel lines get
-                // 0.
+                // Distance is computed only for parallel lines; lines that meet get 0.
                 return Math.Abs(C - baseLine.C)/r;
             }
             return 0;
