@@ -154,9 +154,9 @@ namespace CadApiHelper.Geometry
             // -10° -30'.
             var nGrad = (int) Math.Floor(degrees);
             var dGrad = degrees - nGrad;
-            // Whole seconds of the fractional part, truncated: 12.5083° gives 1829 s, i.e. 30'
-            // 29".
-            var numSeconds = (int) Math.Floor(3600 * dGrad);
+            // Whole seconds of the fractional part, truncated after rounding off the floating error:
+            // 12.5083° gives 1829 s, i.e. 30' 29"; 10.2° gives 720 s, not 719.
+            var numSeconds = (int) Math.Floor(Math.Round(3600 * dGrad, 6));
             var numsec = numSeconds%60;
             var numMin = (int) Math.Floor(numSeconds/60.0);
             switch (formato)
@@ -186,8 +186,7 @@ namespace CadApiHelper.Geometry
             {
                 angle -= RAD360;
             }
-            // Only one turn is added, so inputs below -2PI stay negative.
-            if (angle < RAD0)
+            while (angle < RAD0)
             {
                 angle += RAD360;
             }

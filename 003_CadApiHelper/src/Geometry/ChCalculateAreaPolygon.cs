@@ -12,18 +12,11 @@ namespace CadApiHelper.Geometry
 
             var pt = new List<IChPoint>();
             pt.AddRange(pontos);
-            // Repeated vertices are removed, keeping the first occurrence, so a closed list whose
-            // last point equals the first is not counted twice.
-            for (var i = pt.Count - 1; i >= 0; i--)
+            // A last point equal to the first is removed, so a closed list is not counted twice;
+            // other repeated vertices stay, as where two loops touch.
+            if (pt.Count > 1 && pt[pt.Count - 1].X == pt[0].X && pt[pt.Count - 1].Y == pt[0].Y)
             {
-                for (var j = 0; j < i; j++)
-                {
-                    if (pt[i].X == pt[j].X && pt[i].Y == pt[j].Y)
-                    {
-                        pt.RemoveAt(i);
-                        break;
-                    }
-                }
+                pt.RemoveAt(pt.Count - 1);
             }
             // Shoelace formula: the unit square (0,0),(1,0),(1,1),(0,1) gives |2-0|/2 = 1. The
             // result ignores orientation, and fewer than three points give 0.
