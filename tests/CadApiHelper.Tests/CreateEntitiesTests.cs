@@ -68,10 +68,12 @@ namespace CadApiHelper.Tests
             AssertBox(1, 1, 3, 2, Get<Polyline>(ChCreateEntities.OffsetPolyline(rectangle, 1, P(2, 1))[0]));
 
             var open = ChCreateEntities.CreatePolyline(P(0, 0), P(1, 0));
-            Assert.True(ChCreateEntities.AppendVerticePolyline(open, P(1, 1)));
+            Assert.True(ChCreateEntities.AppendVerticePolyline(open, new List<IChPoint> { P(1, 1), P(0, 1) }));
             Assert.False(ChCreateEntities.ClosePolyline(open));
             Assert.True(ChCreateEntities.ClosePolyline(open, false));
-            Assert.Equal(3, Get<Polyline>(open).NumberOfVertices);
+            // Both points go to the end, in order: (0,1) is the fourth vertex.
+            var appended = Get<Polyline>(open);
+            Assert.Equal((4, 0.0, 1.0), (appended.NumberOfVertices, appended.GetPoint2dAt(3).X, appended.GetPoint2dAt(3).Y));
             var pline2d = ChCreateEntities.CreatePolyLine2d(P(0, 0), P(2, 0));
             Assert.True(ChCreateEntities.AppendVerticePolyline2d(pline2d, P(2, 5)) && ChCreateEntities.ClosePolyline2d(pline2d));
             Assert.True(Get<Polyline2d>(pline2d).Closed);
