@@ -25,6 +25,12 @@ namespace CadApiHelper.Tests
             var line = ChEntity.AddEntityToDatabase(new Line(Pt(0, 0), Pt(1, 0)));
             Assert.Equal(ChEntityType.Line, ChEntity.GetEntity(line).GetType());
             Assert.Null(ChEntity.GetEntity(new ChObjectId()));
+            // Highlighting leaves the view as it was: centred on (5,2), 10 by 4.
+            var editor = Application.DocumentManager.MdiActiveDocument.Editor;
+            editor.SetCurrentView(new ViewTableRecord { CenterPoint = new ZwSoft.ZwCAD.Geometry.Point2d(5, 2), Width = 10, Height = 4 });
+            ChEntity.HighlightEntity(line);
+            var view = editor.GetCurrentView();
+            Assert.Equal((5.0, 2.0, 10.0, 4.0), (view.CenterPoint.X, view.CenterPoint.Y, view.Width, view.Height));
             Assert.Equal(2, ChEntity.AddEntitiesToDatabase(new[] { new Circle(), new Circle() }));
 
             // One entity that fails rolls the whole batch back; the count is of those added before.
