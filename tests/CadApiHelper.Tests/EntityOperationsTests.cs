@@ -33,9 +33,9 @@ namespace CadApiHelper.Tests
             Assert.Equal((5.0, 2.0, 10.0, 4.0), (view.CenterPoint.X, view.CenterPoint.Y, view.Width, view.Height));
             Assert.Equal(2, ChEntity.AddEntitiesToDatabase(new[] { new Circle(), new Circle() }));
 
-            // One entity that fails rolls the whole batch back; the count is of those added before.
+            // One entity that fails rolls the whole batch back, so none is counted as added.
             var again = ChEntity.GetEntity(line);
-            Assert.Equal(1, ChEntity.AddEntitiesToDatabase(new Entity[] { new Circle(), again }));
+            Assert.Equal(0, ChEntity.AddEntitiesToDatabase(new Entity[] { new Circle(), again }));
             Assert.NotEmpty(ChEntity.GetErrors());
             Assert.Equal(3, ChEntity.GetAllEntitiesFromDatabase().Count);
 
