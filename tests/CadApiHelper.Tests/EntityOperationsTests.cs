@@ -75,6 +75,9 @@ namespace CadApiHelper.Tests
             New("J12x.dwg");
             var line = ChEntity.AddEntityToDatabase(new Line(Pt(0, 0), Pt(1, 0)));
             Assert.True(ChEntity.RegistryXdata(new[] { "WELRAVO", "WELRAVO" }));
+            // An empty name is refused: false, and the other name is registered all the same.
+            Assert.False(ChEntity.RegistryXdata(new[] { "AAA", "" }));
+            Assert.True(Get<RegAppTable>(HostApplicationServices.WorkingDatabase.RegAppTableId).Has("AAA"));
             Assert.Null(ChEntity.GetXdata(line));
             Assert.True(ChEntity.SetXdata(line, "WELRAVO", new TypedValue(1001, "WELRAVO"), new TypedValue(1000, "tubo")));
             // A new application is registered on the way; writing an application again replaces only its group.
