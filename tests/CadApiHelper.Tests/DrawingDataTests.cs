@@ -54,7 +54,10 @@ namespace CadApiHelper.Tests
             Assert.Equal(trecho.Nome, read.Nome);
             Assert.Equal(trecho.Vazoes, read.Vazoes);
             Assert.Null(serializer.GetInstanceFromDictionary("WELRAVO", "nada"));
-            serializer.AddRangeToDictionary(new ChDictionary("LISTA"), new[] { trecho, new Trecho { Nome = "AF-2" } }.ToList());
+            Assert.True(serializer.AddRangeToDictionary(new ChDictionary("LISTA"), new[] { trecho, new Trecho { Nome = "AF-2" } }.ToList()));
+            // A dictionary opened from a null id cannot be written to: neither store reports success.
+            var none = new ChDictionary(ObjectId.Null);
+            Assert.Equal((false, false), (serializer.AddToDictionary(none, "trecho", trecho), serializer.AddRangeToDictionary(none, new[] { trecho }.ToList())));
             Assert.Equal(new[] { "AF-1", "AF-2" }, serializer.GetListInstanceFromDictionary("LISTA").Select(t => t.Nome));
 
             // Saved as 127-byte binary chunks after the application's name.

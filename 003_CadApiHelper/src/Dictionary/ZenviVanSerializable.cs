@@ -97,8 +97,7 @@ namespace CadApiHelper.Dictionary
             var resBuf = ConvertToResBuf(t);
             if (resBuf != null)
             {
-                dict.AddXrecord(xrecKey, resBuf);
-                return true;
+                return dict.AddXrecord(xrecKey, resBuf);
             }
             return false;
         }
@@ -107,8 +106,8 @@ namespace CadApiHelper.Dictionary
             for (int i = 0; i < lista.Count; i++)
             {
                 var resBuf = ConvertToResBuf(lista[i]);
-                if (resBuf != null)
-                    dict.AddXrecord(i.ToString(), resBuf);
+                if (resBuf != null && !dict.AddXrecord(i.ToString(), resBuf))
+                    return false;
             }
             return true;
         }
