@@ -104,6 +104,15 @@ namespace CadApiHelper.Tests
             Assert.Equal((ObjectId)group, (ObjectId)ChGroup.GetIdGroup(name));
             Assert.Equal(ids.Select(id => (ObjectId)id), ChGroup.GetItensGroup(name).Select(id => (ObjectId)id));
             Assert.Equal(ids.Select(id => (ObjectId)id), ChGroup.GetItensGroup((ObjectId)ids[1]).Select(id => (ObjectId)id));
+            // A member whose first reactor is not a group (here a line) still finds its group of 2.
+            var member = ChCreateEntities.CreateLine(P(0, 1), P(1, 1));
+            using (var edit = new ChEditEntity(member))
+            {
+                edit.DbObject.AddPersistentReactor(ids[0]);
+                edit.Comit();
+            }
+            ChGroup.CreateGroup("", true, new ChObjectIdCollection { member, ChCreateEntities.CreatePoint(P(0, 1)) });
+            Assert.Equal(2, ChGroup.GetItensGroup((ObjectId)member).Count);
             Assert.Null(ChGroup.GetItensGroup("NoSuchGroup"));
             Assert.Null(ChGroup.GetItensGroup((ObjectId)ChCreateEntities.CreatePoint(P(5, 5))));
         }
