@@ -64,6 +64,8 @@ namespace CadApiHelper.Tests
             diameter.TextString = "75";
             ChBlockReference.SetAttributes(attributes);
             Assert.Equal("75", ChBlockReference.GetAttributeBlock(id).Single().TextString);
+            // An attribute angle given (1 rad) turns the attributes of an unturned block.
+            Assert.Equal(1.0, ChBlockReference.GetAttributeBlock(ChBlockReference.InsertBlock("VALVULA", P(0, 0), 0, 1, 1.0)).Single().Rotation);
 
             IChPoint position = null;
             double angle = 0;

@@ -530,7 +530,8 @@ namespace CadApiHelper.Block
 
                             attRef.TextString = attDef.TextString;
                             attRef.SetAttributeFromBlock(attDef, blk.BlockTransform);
-                            attRef.Rotation = ChAngles.Normalize(attRef.Rotation);
+                            // -1 means no attribute angle was given: the rotation from the block stays.
+                            attRef.Rotation = ChAngles.Normalize(angleAttribute == -1 ? attRef.Rotation : angleAttribute);
                             blk.AttributeCollection.AppendAttribute(attRef);
                         }
                         catch (Exception e) 
