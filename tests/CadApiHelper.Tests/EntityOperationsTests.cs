@@ -25,11 +25,17 @@ namespace CadApiHelper.Tests
             var line = ChEntity.AddEntityToDatabase(new Line(Pt(0, 0), Pt(1, 0)));
             Assert.Equal(ChEntityType.Line, ChEntity.GetEntity(line).GetType());
             Assert.Null(ChEntity.GetEntity(new ChObjectId()));
+            // Highlighting leaves the view as it was: centred on (5,2), 10 by 4.
+            var editor = Application.DocumentManager.MdiActiveDocument.Editor;
+            editor.SetCurrentView(new ViewTableRecord { CenterPoint = new ZwSoft.ZwCAD.Geometry.Point2d(5, 2), Width = 10, Height = 4 });
+            ChEntity.HighlightEntity(line);
+            var view = editor.GetCurrentView();
+            Assert.Equal((5.0, 2.0, 10.0, 4.0), (view.CenterPoint.X, view.CenterPoint.Y, view.Width, view.Height));
             Assert.Equal(2, ChEntity.AddEntitiesToDatabase(new[] { new Circle(), new Circle() }));
 
-            // One entity that fails rolls the whole batch back; the count is of those added before.
+            // One entity that fails rolls the whole batch back, so none is counted as added.
             var again = ChEntity.GetEntity(line);
-            Assert.Equal(1, ChEntity.AddEntitiesToDatabase(new Entity[] { new Circle(), again }));
+            Assert.Equal(0, ChEntity.AddEntitiesToDatabase(new Entity[] { new Circle(), again }));
             Assert.NotEmpty(ChEntity.GetErrors());
             Assert.Equal(3, ChEntity.GetAllEntitiesFromDatabase().Count);
 
@@ -69,6 +75,9 @@ namespace CadApiHelper.Tests
             New("J12x.dwg");
             var line = ChEntity.AddEntityToDatabase(new Line(Pt(0, 0), Pt(1, 0)));
             Assert.True(ChEntity.RegistryXdata(new[] { "WELRAVO", "WELRAVO" }));
+            // An empty name is refused: false, and the other name is registered all the same.
+            Assert.False(ChEntity.RegistryXdata(new[] { "AAA", "" }));
+            Assert.True(Get<RegAppTable>(HostApplicationServices.WorkingDatabase.RegAppTableId).Has("AAA"));
             Assert.Null(ChEntity.GetXdata(line));
             Assert.True(ChEntity.SetXdata(line, "WELRAVO", new TypedValue(1001, "WELRAVO"), new TypedValue(1000, "tubo")));
             // A new application is registered on the way; writing an application again replaces only its group.
@@ -95,6 +104,15 @@ namespace CadApiHelper.Tests
             Assert.Equal((ObjectId)group, (ObjectId)ChGroup.GetIdGroup(name));
             Assert.Equal(ids.Select(id => (ObjectId)id), ChGroup.GetItensGroup(name).Select(id => (ObjectId)id));
             Assert.Equal(ids.Select(id => (ObjectId)id), ChGroup.GetItensGroup((ObjectId)ids[1]).Select(id => (ObjectId)id));
+            // A member whose first reactor is not a group (here a line) still finds its group of 2.
+            var member = ChCreateEntities.CreateLine(P(0, 1), P(1, 1));
+            using (var edit = new ChEditEntity(member))
+            {
+                edit.DbObject.AddPersistentReactor(ids[0]);
+                edit.Comit();
+            }
+            ChGroup.CreateGroup("", true, new ChObjectIdCollection { member, ChCreateEntities.CreatePoint(P(0, 1)) });
+            Assert.Equal(2, ChGroup.GetItensGroup((ObjectId)member).Count);
             Assert.Null(ChGroup.GetItensGroup("NoSuchGroup"));
             Assert.Null(ChGroup.GetItensGroup((ObjectId)ChCreateEntities.CreatePoint(P(5, 5))));
         }
