@@ -274,11 +274,12 @@ public static class ChEditor
 
     public static bool GetDouble(ref double result, string userMessage, double defaultValue)
     {
-        // This overload always returns true. Any status other than OK, including cancel, puts
-        // defaultValue in result, so callers cannot tell a cancel from an entered value.
-        if (GetDouble(ref result, userMessage, true, true, true).Status != ChPromptStatus.OK) result = defaultValue;
+        // Any status other than OK puts defaultValue in result; only a value or no answer (None)
+        // returns true, so a cancel returns false.
+        var status = GetDouble(ref result, userMessage, true, true, true).Status;
+        if (status != ChPromptStatus.OK) result = defaultValue;
 
-        return true;
+        return status == ChPromptStatus.OK || status == ChPromptStatus.None;
     }
 
     #endregion
@@ -992,7 +993,7 @@ public static class ChEditor
                 // measured in the plane the new view will show.
                 var ucsMatrix = Matrix3d.PlaneToWorld(viewDir);
                 var m1 = ucsMatrix.PreMultiplyBy(Matrix3d.Displacement(view.Target - Point3d.Origin));
-                var m2 = m1.PreMultiplyBy(Matrix3d.Rotation(-view.ViewTwist, view.ViewDirection, view.Target));
+                var m2 = m1.PreMultiplyBy(Matrix3d.Rotation(-view.ViewTwist, viewDir, view.Target));
                 var matWCS2DCS = m2.Inverse();
 
                 ext.TransformBy(matWCS2DCS);
