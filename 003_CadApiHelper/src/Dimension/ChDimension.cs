@@ -144,12 +144,13 @@ namespace CadApiHelper.Dimension
             IChPoint dimensionLinePoint, string dimensionText, ChObjectId styleId, string layer, double scale = -1,
             bool annotative = false)
         {
-            // Here SetDatabaseDefaults runs after the constructor has set points, text and style;
-            // any of those that it resets end up with database values instead of the arguments.
+            // SetDatabaseDefaults runs after the constructor and may reset the style to the
+            // database's, so the caller's style is set after it, as in the overload above.
             var rotateDim = new RotatedDimension(rotation, line1Point.To3dPoint(), line2Point.To3dPoint(),
                 dimensionLinePoint.To3dPoint(),
                 dimensionText, styleId);
             rotateDim.SetDatabaseDefaults();
+            rotateDim.DimensionStyle = styleId;
             if (scale > 0) rotateDim.Dimscale = scale;
             if (annotative)
                 rotateDim.Annotative = AnnotativeStates.True;
