@@ -147,6 +147,14 @@ namespace CadApiHelper.Tests
             ed.Answers.Enqueue(new JigSample(new Point3d(5, 5, 0)));
             Assert.True(ChBlockReference.InsertBlockJigs(file, P(0, 0), actions).IsNull);
             Assert.Equal(new[] { id }, ModelSpace());
+
+            // The scale answered at the point (5,5) itself: a distance of 0 leaves the scale at 1.
+            foreach (var sample in new[] { new Point3d(5, 5, 0), new Point3d(5, 8, 0), new Point3d(5, 5, 0) })
+            {
+                ed.Answers.Enqueue(new JigSample(sample));
+            }
+            var unscaled = ChBlockReference.InsertBlockJigs(file, P(0, 0), actions);
+            Assert.Equal(1, ((BlockReference)((ObjectId)unscaled).GetObject(OpenMode.ForRead)).ScaleFactors.X, 9);
         }
     }
 }
