@@ -43,8 +43,12 @@ namespace CadApiHelper
                 object obj = Activator.CreateInstance(classType);
                 try
                 {
-                    // Cleared first, so any exception leaves the test failed.
+                    // Cleared first, so any exception leaves the test failed and no message, trace
+                    // or assert text of an earlier run stays.
                     methodTest.Passed = false;
+                    methodTest.Message = null;
+                    methodTest.Trace = null;
+                    methodTest.BaseAssertMessage = null;
                     if (debugger)
                     {
                         // Only a public property named BreakDebugger is set; ChBaseUnitTest

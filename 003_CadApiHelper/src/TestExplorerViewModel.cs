@@ -193,6 +193,9 @@ namespace CadApiHelper
                         ChUnitTestManager.ExecuteMethod(cl.ClassType, item);
                     }                    
                 }
+
+                // The class is passed only when all its methods pass.
+                cl.Passed = !cl.Methods.Any(x => !x.Passed);
             }
 
             private static void ExecuteTestNamespace(ChNamespaceTest ts, bool? failed = (bool?) null)
@@ -200,13 +203,10 @@ namespace CadApiHelper
                 foreach (ChClassTest cl in ts.Classes)
                 {
                     ExecuteClassTestMethods(cl, failed);
-                    // The class is marked passed only when all its methods pass; it is never reset
-                    // to false here.
-                    if (!cl.Methods.Any(x => !x.Passed))
-                    {
-                        cl.Passed = true;
-                    }
                 }
+
+                // The namespace is passed only when all its classes pass.
+                ts.Passsed = !ts.Classes.Any(x => !x.Passed);
             }
 
             private bool CanRunCmd()
@@ -231,12 +231,6 @@ namespace CadApiHelper
                 foreach (var item in this.Tests)
                 {
                     ExecuteTestNamespace(item);
-                    if (!item.Classes.Any(x => !x.Passed))
-                    {
-                        // The namespace flag is only ever set to true; a later failing run does
-                        // not clear it.
-                        item.Passsed = true;
-                    }
                 }
 
                 SetEndRun();
