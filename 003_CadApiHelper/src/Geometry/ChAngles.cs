@@ -152,11 +152,11 @@ namespace CadApiHelper.Geometry
         {
             // Floor makes negative inputs round down, so -10.5 gives -11° with 30' rather than
             // -10° -30'.
-            var nGrad = (int) Math.Floor(degrees);
-            var dGrad = degrees - nGrad;
-            // Whole seconds of the fractional part, truncated after rounding off the floating error:
-            // 12.5083° gives 1829 s, i.e. 30' 29"; 10.2° gives 720 s, not 719.
-            var numSeconds = (int) Math.Floor(Math.Round(3600 * dGrad, 6));
+            // Whole seconds, truncated after rounding off the floating error: 12.5083° gives
+            // 45029 s, i.e. 12° 30' 29"; 10.2° gives 36720 s, not 36719.
+            var totalSeconds = (long) Math.Floor(Math.Round(3600 * degrees, 6));
+            var nGrad = (int) Math.Floor(totalSeconds / 3600.0);
+            var numSeconds = (int) (totalSeconds - 3600L * nGrad);
             var numsec = numSeconds%60;
             var numMin = (int) Math.Floor(numSeconds/60.0);
             switch (formato)
