@@ -15,8 +15,14 @@ namespace GalviTor.Base.LR.Tests
         {
             CriptoServiceLr service = new CriptoServiceLr { Key = TestKey };
             string file = Path.Combine(service.DirLc, "WelraVo.lic");
-            File.Delete(file);
-            Registry.CurrentUser.DeleteSubKeyTree(@"Software\GalviTor\Base", false);
+            if (service.GetKeyAvaliacao() == bool.TrueString)
+            {
+                // The trial was used on this machine: it is refused, and the flag stays.
+                Assert.False(service.GenerateLicenseTrial(new License { Software = Software.WelraVo }));
+                Assert.Equal("Licença de avaliação já foi utilizada!!", service.Erro);
+                return;
+            }
+            bool hadFile = File.Exists(file);
             try
             {
                 Assert.Null(service.GetLicense(Software.WelraVo));
@@ -41,8 +47,14 @@ namespace GalviTor.Base.LR.Tests
             }
             finally
             {
-                Registry.CurrentUser.DeleteSubKeyTree(@"Software\GalviTor\Base", false);
-                File.Delete(file);
+                using (RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\GalviTor\Base", true))
+                {
+                    key?.DeleteValue("Avaliacao", false);
+                }
+                if (!hadFile)
+                {
+                    File.Delete(file);
+                }
             }
         }
     }
