@@ -17,9 +17,8 @@ namespace GalviTor.Base.Cfg
 
             foreach (DirectoryInfo item in directoryInfos)
             {
-                // The match is case-sensitive, so a folder named with different casing still gets
-                // a script.
-                if (item.Name.Equals("Cadastro"))
+                // The match ignores case, as Windows folder names do.
+                if (item.Name.Equals("Cadastro", StringComparison.OrdinalIgnoreCase))
                 {
                     continue;
                 }
@@ -43,8 +42,8 @@ namespace GalviTor.Base.Cfg
                 File.WriteAllText(Path.Combine(item.FullName, "Carregar.lsp"), stringBuilder.ToString());
             }
 
-            // This relative name resolves against the working directory, not pathBase.
-            System.Diagnostics.Process.Start("WelraVoCfg.exe");
+            // WelraVoCfg.exe sits beside this executable, in pathBase.
+            System.Diagnostics.Process.Start(Path.Combine(pathBase.FullName, "WelraVoCfg.exe"));
         }
 
         private static string GetCaminho(string fullName)

@@ -16,13 +16,15 @@ namespace GalviTor.Base.Cfg.Tests
             foreach (string name in cads)
                 Directory.CreateDirectory(Path.Combine(bin, name));
             Directory.CreateDirectory(Path.Combine(bin, "Cadastro"));
+            Directory.CreateDirectory(Path.Combine(bin, "CADASTRO"));
             string here = AppDomain.CurrentDomain.BaseDirectory;
             foreach (string exe in new[] { "GalviTor.Base.Cfg.exe", "WelraVoCfg.exe" })
                 File.Copy(Path.Combine(here, exe), Path.Combine(bin, exe));
 
-            var start = new ProcessStartInfo("mono", "GalviTor.Base.Cfg.exe")
+            // Started from the install's parent folder: WelraVoCfg.exe is found beside the program.
+            var start = new ProcessStartInfo("mono", Path.Combine("Bin", "GalviTor.Base.Cfg.exe"))
             {
-                WorkingDirectory = bin,
+                WorkingDirectory = root,
                 UseShellExecute = false,
                 RedirectStandardOutput = true
             };
@@ -44,6 +46,7 @@ namespace GalviTor.Base.Cfg.Tests
                 Assert.Contains("(command \"menuload\" \"" + menu + expectedMenu + "\"))", script);
             }
             Assert.False(File.Exists(Path.Combine(bin, "Cadastro", "Carregar.lsp")));
+            Assert.False(File.Exists(Path.Combine(bin, "CADASTRO", "Carregar.lsp")));
             Assert.Contains("WelraVoCfg (stand-in) started.", output);
             Directory.Delete(root, true);
         }
