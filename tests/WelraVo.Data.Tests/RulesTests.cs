@@ -26,9 +26,10 @@ namespace WelraVo.Data.Tests
         }
 
         [Fact]
-        public void NumberParserGivesTheDefaultForEmptyText()
+        public void NumberParserGivesTheDefaultForEmptyOrUnparsableText()
         {
             Assert.Equal(9, NumberParser.ParseDouble("", 9));
+            Assert.Equal(new object[] { 7m, 7.0, 7f }, new object[] { NumberParser.ParseDecimal("abc", 7), NumberParser.ParseDouble("abc", 7), NumberParser.ParseFloat("abc", 7) });
             double resultado = 4;
             Assert.False(NumberParser.TryParseDouble(null, ref resultado));
             Assert.Equal(4, resultado);
@@ -81,6 +82,7 @@ namespace WelraVo.Data.Tests
             Assert.Equal(0.5 * Math.PI, saidas[1].Angulo, 9);
             Assert.Equal(new object[] { 20.0, false, "32", true }, new object[] { saidas[1].Distancia, saidas[1].IsRoscavel, saidas[1].DiametroTipo, saidas[1].Unifilar });
             Assert.Equal(0.5 * Math.PI, bloco.Saidas[0].Angulo);
+            Assert.NotEqual(new Saida(0, 10, true, "25", false), new Saida(0, 10, true, "32", false));
         }
 
         [Fact]

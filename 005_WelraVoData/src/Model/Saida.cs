@@ -44,8 +44,7 @@ namespace WelraVo.Data.Model
         }
 
         /// <summary>
-        /// Equality leaves out Id and DiametroTipo, while GetHashCode includes DiametroTipo. So two
-        /// outlets can be equal and still hash differently.
+        /// Equality leaves out Id; GetHashCode takes the same members.
         /// </summary>
         public bool Equals(Saida other)
         {
@@ -54,7 +53,8 @@ namespace WelraVo.Data.Model
             if (object.ReferenceEquals(this, other))
                 return true;
             return this.Angulo == other.Angulo && this.Distancia == other.Distancia &&
-                   this.IsRoscavel == other.IsRoscavel && this.Unifilar == other.Unifilar;
+                   this.IsRoscavel == other.IsRoscavel && this.Unifilar == other.Unifilar &&
+                   this.DiametroTipo == other.DiametroTipo;
         }
 
         public override int GetHashCode()
@@ -63,6 +63,7 @@ namespace WelraVo.Data.Model
             i = i * -1521134295 + this.Angulo.GetHashCode();
             i = i * -1521134295 + this.Distancia.GetHashCode();
             i = i * -1521134295 + this.IsRoscavel.GetHashCode();
+            i = i * -1521134295 + this.Unifilar.GetHashCode();
             // A null DiametroTipo adds nothing to the hash.
             if (this.DiametroTipo != null)
                 i = i * -1521134295 + this.DiametroTipo.GetHashCode();

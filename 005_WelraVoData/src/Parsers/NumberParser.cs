@@ -67,10 +67,7 @@ namespace WelraVo.Data.Parsers
             valor = ConfiguraSeparadorDecimal(valor, nfi);
 
             decimal resultado = valorPadrao;
-            // TryParse sets resultado to zero on failure, so an unparsable string gives 0, not
-            // valorPadrao.
-            decimal.TryParse(valor, NumberStyles.Any, nfi, out resultado);
-            return resultado;
+            return decimal.TryParse(valor, NumberStyles.Any, nfi, out resultado) ? resultado : valorPadrao;
         }
 
         public static double ParseDouble(string valor, double valorPadrao = 0)
@@ -83,9 +80,7 @@ namespace WelraVo.Data.Parsers
             NumberFormatInfo nfi = GetNumberFormatInfo();
             valor = ConfiguraSeparadorDecimal(valor, nfi);
 
-            // As in ParseDecimal, a failed parse yields 0 rather than valorPadrao.
-            double.TryParse(valor, NumberStyles.Any, nfi, out resultado);
-            return resultado;
+            return double.TryParse(valor, NumberStyles.Any, nfi, out resultado) ? resultado : valorPadrao;
 
         }
         public static float ParseFloat(string valor, float valorPadrao = 0)
@@ -99,8 +94,7 @@ namespace WelraVo.Data.Parsers
             valor = ConfiguraSeparadorDecimal(valor, nfi);
 
             float resultado = valorPadrao;
-            float.TryParse(valor, NumberStyles.Any, nfi, out resultado);
-            return resultado;
+            return float.TryParse(valor, NumberStyles.Any, nfi, out resultado) ? resultado : valorPadrao;
         }
         /// <summary>
         /// Empty or null input returns false and leaves resultado unchanged. Otherwise resultado is
