@@ -52,16 +52,18 @@ namespace WelraVo.Cadastro.Tests
             Item tubo = NovoItem("Água Fria", "Tubos", TipoItem.Tubo, "TB1");
             Item es = NovoItem("Esgoto", "Série Normal", TipoItem.Conexao, "ES1");
             Item cx = NovoItem("Esgoto", "Caixas e Ralos", TipoItem.Conexao, "CX1");
-            Arquivos("BLOCOS", "AF1_TOP.dwg", "AF1_2.dwg", "AF1_FRONT.dwg", "AF1_Z.dwg", "AF1_XY.dwg", "TB1_TOP.dwg", "ES1_FRONT.dwg", "CX1_TOP.dwg");
-            Arquivos("BLOCOS 3D", "AQ1_3D.dwg");
+            Item af251 = NovoItem("Água Fria", "Soldável", TipoItem.Conexao, "25.1");
+            Arquivos("BLOCOS", "AF1_TOP.dwg", "AF1_2.dwg", "AF1_FRONT.dwg", "AF1_Z.dwg", "AF1_XY.dwg", "TB1_TOP.dwg", "ES1_FRONT.dwg", "CX1_TOP.dwg", "25.1_TOP.dwg", "25.1_1.dwg", "25.1_FRONT.dwg");
+            Arquivos("BLOCOS 3D", "AQ1_3D.dwg", "AQ1_ISO.dwg", "AQ10_3D.dwg");
 
             // Cadastrar: only items without blocks, tubes left out; the view comes from the name.
             string cadastrados = AjustesCorrecoes.Executar(AjustesCorrecoes.CadastrarBlocos);
-            Assert.Equal(8, Linhas(cadastrados).Length);
+            Assert.Equal(11, Linhas(cadastrados).Length);
             Assert.Contains("AF1;Item AF1;AF1_2.dwg", cadastrados);
             Assert.Contains("CX1;Item CX1;CX1_TOP.dwg", cadastrados);
             Assert.DoesNotContain("TB1", cadastrados);
             Assert.Equal(new[] { Vista.Superior, Vista.Frontal, Vista.LateralDireita, Vista.UnifilarZ, Vista.UnifilarXY }, Vistas(af));
+            Assert.Equal(new[] { Vista.Superior, Vista.Superior, Vista.Frontal }, Vistas(af251));
             Assert.Equal(TipoInsercao.Bloco, db.Blocos.GetAll(x => x.IdItem == es.Id).Single().TipoInsercaoEnum);
 
             // A second Cadastrar finds no block-less item with files; Ajustar adds the new file only.
@@ -74,12 +76,16 @@ namespace WelraVo.Cadastro.Tests
 
             string semBloco = AjustesCorrecoes.Executar(AjustesCorrecoes.ItemsSemBloco);
             Assert.Equal(new[] { "Codigo;Item;Grupo;Linha", "AQ1;Item AQ1;Água Quente;Roscável", "TB1;Item TB1;Água Fria;Tubos" }, Linhas(semBloco));
-            Assert.Equal(new[] { "Codigo;Item;Bloco", "AQ1;Item AQ1;AQ1_3D.dwg" }, Linhas(AjustesCorrecoes.Executar(AjustesCorrecoes.VerificarBlocos3D)));
+            // AQ1's own files, apart, and not AQ10's.
+            string[] blocos3D = Linhas(AjustesCorrecoes.Executar(AjustesCorrecoes.VerificarBlocos3D));
+            Assert.Equal(2, blocos3D.Length);
+            Assert.Equal(new[] { "AQ1_3D.dwg", "AQ1_ISO.dwg" }, blocos3D[1].Substring("AQ1;Item AQ1;".Length).Split(new[] { ", " }, System.StringSplitOptions.None).OrderBy(x => x));
 
             string agua = AjustesCorrecoes.Executar(AjustesCorrecoes.VerificarAguaFriaQuente);
             Assert.DoesNotContain("AF1", agua);
             Assert.Contains("AQ1 - Sem Blocos Obrigatórios", agua);
             Assert.Contains("TB1 - Blocos Unifilares faltando!", agua);
+            Assert.Contains("25.1 - Blocos Normais faltando!", agua);
 
             string esgoto = AjustesCorrecoes.Executar(AjustesCorrecoes.VerificarEsgoto);
             Assert.Equal(new[] { "Esgoto", "Caixas e Ralos", "CX1 - Sem ao menos 2 blocos!" }, Linhas(esgoto));

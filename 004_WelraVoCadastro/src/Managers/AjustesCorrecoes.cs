@@ -146,7 +146,7 @@ namespace WelraVo.Cadastro.Managers
         }
 
         /// <summary>
-        /// Joins the names in array order with no separator between them.
+        /// Joins the names in array order, separated by ", ".
         /// </summary>
         private static string GetNomesArquivos(FileInfo[] arquivos)
         {
@@ -154,6 +154,8 @@ namespace WelraVo.Cadastro.Managers
 
             foreach (var arquivo in arquivos)
             {
+                if (result.Length > 0)
+                    result.Append(", ");
                 result.Append(arquivo.Name);
             }
 
@@ -161,7 +163,7 @@ namespace WelraVo.Cadastro.Managers
         }
 
         /// <summary>
-        /// Takes the last "_"-separated token before the first dot and matches it
+        /// Takes the last "_"-separated token of the name without its extension and matches it
         /// case-insensitively. A name without a dot, or with an unknown token, gives Indefinida.
         /// </summary>
         private static Vista GetVista(string name)
@@ -171,9 +173,8 @@ namespace WelraVo.Cadastro.Managers
             if (split.Length <= 1)
                 return Vista.Indefinida;
 
-            // Splitting at the first dot matters: 123_1.5_TOP.dwg yields "123_1", whose token "1"
-            // gives Superior, not TOP.
-            var based = split[0].Split('_').Last();
+            // 25.1_TOP.dwg yields "TOP", so a code with a dot keeps its view.
+            var based = Path.GetFileNameWithoutExtension(name).Split('_').Last();
             switch (based.ToUpper())
             {
                 case "TOP":
@@ -203,8 +204,8 @@ namespace WelraVo.Cadastro.Managers
         }
 
         /// <summary>
-        /// Water items need at least three orthographic and three isometric blocks. The count is
-        /// per block, so two blocks with the same view count twice.
+        /// Water items need blocks in at least three orthographic and three isometric views. The
+        /// count is per distinct view, so two blocks with the same view count once.
         /// </summary>
         private static string VerificarAguaFriaQuenteBlocos()
         {
@@ -219,7 +220,7 @@ namespace WelraVo.Cadastro.Managers
 
             foreach (var item in itens)
             {
-                var blocos = item.Blocos.Select(x => x.VistaEnum);
+                var blocos = item.Blocos.Select(x => x.VistaEnum).Distinct();
 
                 // An item with no blocks is reported here and again by both checks below.
                 if (blocos == null || blocos.Count() == 0)
@@ -227,7 +228,7 @@ namespace WelraVo.Cadastro.Managers
                     stringBuilder.AppendLine(item.Codigo + " - Sem Blocos Obrigatórios");
                 }
 
-                // Example: views Superior, Superior, Frontal give 3 normal views.
+                // Example: views Superior, Superior, Frontal give 2 normal views.
                 var vistaNormal = blocos.Sum(x => vistasNormais.Count(c => c == x));
                 var vistaUnifilar = blocos.Sum(x => vistasUnifilarNormais.Count(c => c == x));
 
@@ -305,9 +306,8 @@ namespace WelraVo.Cadastro.Managers
 
             foreach (var item in itens)
             {
-                // Unlike AjusteAjustarBlocos, this pattern has no underscore, so code 12 also
-                // matches 123.dwg.
-                var arquivos = diretorio.GetFiles(item.Codigo + "*.dwg");
+                // As in AjusteAjustarBlocos, the underscore keeps code 12 from matching 123_3D.dwg.
+                var arquivos = diretorio.GetFiles(item.Codigo + "_*.dwg");
 
                 if (arquivos == null || arquivos.Length == 0)
                     continue;
