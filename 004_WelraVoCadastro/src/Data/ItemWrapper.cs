@@ -223,6 +223,8 @@ namespace WelraVo.Cadastro.Data
             this.RaisePropertyChanged(nameof(Diametros));
             this.RaisePropertyChanged(nameof(QtBlocos));
             this.RaisePropertyChanged(nameof(QtSubItens));
+            this.RaisePropertyChanged(nameof(BlocoXY));
+            this.RaisePropertyChanged(nameof(BlocoZ));
         }
     
     }

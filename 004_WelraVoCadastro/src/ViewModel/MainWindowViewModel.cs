@@ -269,6 +269,10 @@ namespace WelraVo.Cadastro.ViewModel
             }
 
             WelraVoEntities.Instance.Items.Update(itensMover.Select(x => x.Model));
+
+            // The moved items leave the current item line's list.
+            if (itemLinha != ItemLinha)
+                itensMover.ForEach(x => Itens.Remove(x));
         }
 
         /// <summary>
@@ -420,12 +424,13 @@ namespace WelraVo.Cadastro.ViewModel
         }
 
         /// <summary>
-        /// Called when an item-line editor closes. An Id not present in ItensLinha is treated as a
-        /// new record and appended; otherwise the visible wrapper is updated.
+        /// Called when an item-line editor closes. A close without a save changes nothing. An Id
+        /// not present in ItensLinha is treated as a new record and appended; otherwise the
+        /// visible wrapper is updated.
         /// </summary>
         private void OnCloseItemLinhaEvent(CloseItemLinhaEventArgs obj)
         {
-            if (obj == null)
+            if (obj == null || !obj.IsSave)
                 return;
 
             ItemLinhaWrapper item = ItensLinha.FirstOrDefault(x => x.Id == obj.Item.Id);
@@ -446,12 +451,12 @@ namespace WelraVo.Cadastro.ViewModel
         }
 
         /// <summary>
-        /// Called when an item editor closes. An unknown Id adds the item to the list; a known Id
-        /// copies the edited fields onto the displayed wrapper.
+        /// Called when an item editor closes. A close without a save changes nothing. An unknown Id
+        /// adds the item to the list; a known Id copies the edited fields onto the displayed wrapper.
         /// </summary>
         private void OnCloseItemEvent(CloseItemEventArgs obj)
         {
-            if (obj == null)
+            if (obj == null || !obj.IsSave)
                 return;
 
             ItemWrapper item = Itens.FirstOrDefault(x => x.Id == obj.Item.Id);
