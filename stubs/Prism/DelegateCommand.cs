@@ -43,33 +43,25 @@ namespace Prism.Commands
 
         public void Execute() => executeMethod();
 
-        public bool CanExecute() => canExecuteMethod();
-
         protected override void Execute(object parameter) => Execute();
 
-        protected override bool CanExecute(object parameter) => CanExecute();
+        protected override bool CanExecute(object parameter) => canExecuteMethod();
     }
 
     /// <summary>
-    /// The command parameter is cast to T, so a parameter of another type throws.
+    /// Execute casts the command parameter to T, so a parameter of another type throws.
     /// </summary>
     public class DelegateCommand<T> : DelegateCommandBase
     {
         private readonly Action<T> executeMethod;
-        private readonly Func<T, bool> canExecuteMethod;
 
-        public DelegateCommand(Action<T> executeMethod, Func<T, bool> canExecuteMethod = null)
+        public DelegateCommand(Action<T> executeMethod)
         {
             this.executeMethod = executeMethod ?? throw new ArgumentNullException(nameof(executeMethod));
-            this.canExecuteMethod = canExecuteMethod ?? (x => true);
         }
 
-        public void Execute(T parameter) => executeMethod(parameter);
+        protected override void Execute(object parameter) => executeMethod((T)parameter);
 
-        public bool CanExecute(T parameter) => canExecuteMethod(parameter);
-
-        protected override void Execute(object parameter) => Execute((T)parameter);
-
-        protected override bool CanExecute(object parameter) => CanExecute((T)parameter);
+        protected override bool CanExecute(object parameter) => true;
     }
 }
