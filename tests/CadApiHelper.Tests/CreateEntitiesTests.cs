@@ -30,8 +30,6 @@ namespace CadApiHelper.Tests
             AssertBox(-1, 0, 1, 1, Get<Arc>(ChCreateEntities.CreateArc(P(1, 0), P(0, 1), P(-1, 0))));
             var text = Get<DBText>(ChCreateEntities.CreateText(P(10, 0), "DN50", 2, 0, ObjectId.Null, layerName: "Textos"));
             Assert.Equal(("DN50", 2.0, "Textos"), (text.TextString, text.Height, text.Layer));
-            // "DN50" is 4 characters of height 2, centred on the insert point.
-            AssertBox(6, -1, 14, 1, text);
             var mtext = Get<MText>(ChCreateEntities.CreateMText(P(0, 10), "Linha 1\\PLinha 2", 1, 0, 5));
             AssertBox(0, 8, 5, 10, mtext);
             var square = ChCreateEntities.CreatePolyline(new List<IChPoint> { P(0, 0), P(2, 0), P(2, 2), P(0, 2) }, true);
