@@ -4,24 +4,16 @@ namespace ZwSoft.ZwCAD.Colors
 {
     public enum ColorMethod
     {
-        ByLayer = 192,
-        ByBlock = 193,
         ByAci = 195
     }
 
     public class Color
     {
-        private Color(ColorMethod colorMethod, short colorIndex)
+        private Color()
         {
-            ColorMethod = colorMethod;
-            ColorIndex = colorIndex;
         }
 
-        public ColorMethod ColorMethod { get; }
-
-        public short ColorIndex { get; }
-
-        public static Color FromColorIndex(ColorMethod colorMethod, short colorIndex) => new Color(colorMethod, colorIndex);
+        public static Color FromColorIndex(ColorMethod colorMethod, short colorIndex) => new Color();
     }
 }
 
