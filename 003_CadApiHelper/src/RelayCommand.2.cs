@@ -16,8 +16,7 @@ namespace CadApiHelper
             }
 
             /// <summary>
-            /// This overload only stores the parameterless action; CanExecute and Execute never
-            /// call it, so such a command reports false and does nothing.
+            /// The parameterless action runs whatever the parameter.
             /// </summary>
             public RelayCommand(Action onIncluirFabricanteCommand)
             {
@@ -57,7 +56,7 @@ namespace CadApiHelper
                     return this.targetCanExecuteMethod(tparm);
                 }
 
-                if (this.targetExecuteMethod != null)
+                if (this.targetExecuteMethod != null || this.onIncluirFabricanteCommand != null)
                 {
                     return true;
                 }
@@ -77,6 +76,7 @@ namespace CadApiHelper
                 {
                     this.targetExecuteMethod((T)parameter);
                 }
+                this.onIncluirFabricanteCommand?.Invoke();
             }
 
             public void RaiseCanExecuteChanged()

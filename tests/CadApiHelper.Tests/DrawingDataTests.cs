@@ -20,6 +20,7 @@ namespace CadApiHelper.Tests
         {
             public string Nome;
             public double[] Vazoes;
+            public object Extra;
         }
 
         [Fact]
@@ -55,6 +56,9 @@ namespace CadApiHelper.Tests
             Assert.Equal(trecho.Nome, read.Nome);
             Assert.Equal(trecho.Vazoes, read.Vazoes);
             Assert.Null(serializer.GetInstanceFromDictionary("WELRAVO", "nada"));
+            // A record that holds a type other than Trecho's own, its arrays and collections is not read.
+            Assert.True(serializer.AddToDictionary("WELRAVO", "outro", new Trecho { Nome = "AF-3", Extra = new System.Text.StringBuilder("x") }));
+            Assert.Null(serializer.GetInstanceFromDictionary("WELRAVO", "outro"));
             Assert.True(serializer.AddRangeToDictionary(new ChDictionary("LISTA"), new[] { trecho, new Trecho { Nome = "AF-2" } }.ToList()));
             // A dictionary opened from a null id cannot be written to: neither store reports success.
             var none = new ChDictionary(ObjectId.Null);

@@ -207,6 +207,9 @@ namespace CadApiHelper.Tests
             // 10% more than the line's extents: 11 by 0.
             ChEditor.Zoom(line);
             AssertView(5, 0, 11, 0);
+            // A polyline with no vertices has no extents: the view stays.
+            ChEditor.Zoom(ChEntity.AddEntityToDatabase(new Polyline()));
+            AssertView(5, 0, 11, 0);
             // Each corner moves out along the diagonal by its length: 10 wide becomes 30.
             ChEditor.ZoomObjects(new[] { line });
             AssertView(5, 0, 30, 0);

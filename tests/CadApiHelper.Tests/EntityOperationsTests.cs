@@ -21,6 +21,9 @@ namespace CadApiHelper.Tests
         [Fact]
         public void EntitiesAreAddedListedChangedExplodedAndDeleted()
         {
+            var outro = New("J12-outro.dwg");
+            ChLayers.CreateLayer("Pluvial");
+            var outroLine = ChEntity.AddEntityToDatabase(new Line(Pt(0, 0), Pt(1, 0)));
             New("J12.dwg");
             var line = ChEntity.AddEntityToDatabase(new Line(Pt(0, 0), Pt(1, 0)));
             Assert.Equal(ChEntityType.Line, ChEntity.GetEntity(line).GetType());
@@ -42,6 +45,9 @@ namespace CadApiHelper.Tests
             ChLayers.CreateLayer("Esgoto", 4);
             Assert.True(ChEntity.SetColor(line, 1) && ChEntity.SetLayer(line, "Esgoto") && ChEntity.SetLineType(line, "Continuous"));
             Assert.False(ChEntity.SetLayer(line, "NoSuchLayer"));
+            // An entity of another drawing takes the layer of its own drawing.
+            Assert.True(ChEntity.SetLayer(outroLine, "Pluvial", outro));
+            Assert.Equal("Pluvial", Get<Line>(outroLine).Layer);
             // An edit that is not committed is undone when it is disposed.
             using (var edit = new ChEditEntity(line))
             {

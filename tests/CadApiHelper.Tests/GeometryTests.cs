@@ -116,6 +116,10 @@ namespace CadApiHelper.Tests
             Assert.False(arc.IsOn(P(0.5, 0.5)));
             // Another arc through the same three points is equal.
             Assert.True(arc.Equals(UpperHalfCircle()));
+            // The left half circle, from (0,1) to (0,-1): its angles are measured from the X axis.
+            var left = ChArc.Create(P(0, 1), P(-1, 0), P(0, -1));
+            Assert.Equal(Math.PI / 2, left.StartAngle, 9);
+            Assert.Equal(3 * Math.PI / 2, left.EndAngle, 9);
 
             // Through clockwise points the arc is the same, and keeps the caller's start and end;
             // its bulge turns the other way, -1.
@@ -143,6 +147,9 @@ namespace CadApiHelper.Tests
             Assert.False(circle.IsOn(P(1, 1)));
             Assert.True(circle.IsInside(P(1, 1)));
             Assert.False(circle.IsInside(P(3, 0)));
+            // A copy moves alone.
+            circle.CopySegment().Translation2d(1, 0);
+            AssertPoint(0, 0, circle.Center);
 
             // Radius 5 about (0,0) and about (7,7) meet at (3,4) and (4,3); about (8,0) at (4,±3);
             // about (20,0) not at all.
@@ -211,6 +218,13 @@ namespace CadApiHelper.Tests
             AssertPoint(4, 0, arc.StartPoint);
             AssertPoint(4, 2, arc.EndPoint);
             AssertPoint(5, 1, arc.MiddlePointArc);
+            // GetSegments gives copies: moving them leaves the polyline's lines and arc in place.
+            foreach (var copy in polyline.GetSegments())
+            {
+                copy.Translation2d(1, 0);
+            }
+            AssertPoint(0, 0, polyline.GetSegment(0).StartPoint);
+            AssertPoint(4, 1, arc.CenterPoint);
             Assert.True(polyline.Closed);
             Assert.Equal(10 + Math.PI, polyline.Length, 9);
             Assert.Equal(8 + Math.PI / 2, polyline.Area, 9);

@@ -70,6 +70,11 @@ namespace CadApiHelper.Tests
             AssertPoint(1, 0, arc.StartPoint);
             AssertPoint(0, -1, arc.EndPoint);
             Assert.Equal(new[] { arc.ObjectId }, ModelSpace());
+            // Its centre dragged 1 to the right moves the whole arc.
+            ed.Answers.Enqueue(new JigSample(new Point3d(0.5, 0.5, 0)));
+            Assert.True(new ChArcJig(arc, P(1, 0), P(0, 2), P(0, -1), ArcModification.Center).Jig());
+            AssertPoint(0.5, 0.5, arc.Center);
+            AssertPoint(2, 0, arc.StartPoint);
 
             var cancelled = new ChArcJig(new Arc(Point3d.Origin, 1, 0, Math.PI), P(1, 0), P(0, 1), P(-1, 0));
             Assert.False(cancelled.Jig());

@@ -216,9 +216,12 @@ namespace CadApiHelper.Block
             // Starts from zero rotation and the base point; the jig supplies the final angle,
             // position and scale.
             blockRef.Rotation = 0;
+            // As in InsertBlock, an unknown layer name keeps the default layer.
             if (layer != "")
             {
-                blockRef.Layer = layer;
+                var objLayer = Layer.ChLayers.GetObjectId(layer);
+                if (!objLayer.IsNull)
+                    blockRef.LayerId = objLayer;
             }
 
             blockRef.Position = new Point3d(ptBase.AsArray());
@@ -245,6 +248,7 @@ namespace CadApiHelper.Block
             }
 
             // A cancelled jig returns a null id, and blockRef is never added.
+            blockRef.Dispose();
             return ObjectId.Null;
         }
 
@@ -323,8 +327,9 @@ namespace CadApiHelper.Block
             {
                 var doc = Application.DocumentManager.MdiActiveDocument;
                 var mdiDatabase = doc.Database;
-                // Builds an empty database with no document attached, used only to read the file.
-                var blockDatabase = new Database(false, true);
+                // Builds an empty database with no document attached, used only to read the file,
+                // and disposed when the method returns.
+                using var blockDatabase = new Database(false, true);
                 const FileShare fileOpenMode = FileShare.Read;
 
                 // Read-only sharing, code-page conversion allowed, no password.
@@ -560,7 +565,7 @@ namespace CadApiHelper.Block
 
             System.IO.FileInfo fileInfo = new System.IO.FileInfo(blockFileName);
             if (fileInfo.Exists)
-                return fileInfo.Name.Substring(0, fileInfo.Name.IndexOf(fileInfo.Extension)).Trim();
+                return fileInfo.Name.Substring(0, fileInfo.Name.LastIndexOf(fileInfo.Extension)).Trim();
 
             return blockFileName;
         }

@@ -27,6 +27,11 @@ namespace CadApiHelper.Dictionary
         private Database db;
 
         /// <summary>
+        ///     The last key that the key-less AddXrecord gave.
+        /// </summary>
+        private static long lastKey;
+
+        /// <summary>
         ///     DictionaryName属性
         /// </summary>
         public string DictionaryName
@@ -124,9 +129,9 @@ namespace CadApiHelper.Dictionary
         /// <returns>是否添加成功</returns>
         public bool AddXrecord(ResultBuffer rb)
         {
-            // The tick count is the key; two calls inside one tick share a key and the second
-            // overwrites the first.
-            var key = DateTime.Now.Ticks.ToString();
+            // The tick count is the key; a call inside the same tick as the last one takes the
+            // next number, so it adds a record instead of overwriting one.
+            var key = (lastKey = Math.Max(DateTime.Now.Ticks, lastKey + 1)).ToString();
             return AddXrecord(key, rb);
         }
 
@@ -178,9 +183,9 @@ namespace CadApiHelper.Dictionary
                 try
                 {
                     var dict = acTrans.GetObject(dictObjectId, OpenMode.ForWrite) as DBDictionary;
-                    // Remove drops the entry from the dictionary but does not erase the Xrecord
-                    // object; a missing key throws and returns false.
-                    dict.Remove(xrecKey);
+                    // Remove drops the entry from the dictionary and the Xrecord is erased with
+                    // it; a missing key throws and returns false.
+                    acTrans.GetObject(dict.Remove(xrecKey), OpenMode.ForWrite).Erase();
                     acTrans.Commit();
                 }
                 catch (Exception e)
@@ -198,8 +203,8 @@ namespace CadApiHelper.Dictionary
         /// <returns>所有XREC的键的集合</returns>
         public List<string> GetAllXRecKeys()
         {
-            // Null means there is no dictionary, while an empty list means the dictionary exists
-            // but holds no keys.
+            // Null means there is no dictionary or it could not be read, while an empty list means
+            // the dictionary exists but holds no keys.
             if (dictObjectId.IsNull)
                 return null;
             var list = new List<string>();
@@ -218,9 +223,8 @@ namespace CadApiHelper.Dictionary
                 catch (Exception e)
                 {
                     acTrans.Abort();
-                    // On failure the keys collected so far are returned, so the list can be
-                    // partial.
-                    return list;
+                    // On failure no list is returned, rather than the part collected so far.
+                    return null;
                 }
             }
 

@@ -63,7 +63,7 @@ namespace CadApiHelper.Dictionary
             if (binder != null)
                 formatter.Binder = binder;
             else
-                formatter.Binder = new Binder();
+                formatter.Binder = new Binder(typeof(T));
             if (resBuf == null || resBuf.AsArray().Length == 0)
                 return default(T);
 

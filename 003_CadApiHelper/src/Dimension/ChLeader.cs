@@ -97,8 +97,8 @@ namespace CadApiHelper.Dimension
                 }
                 catch (Exception e)
                 {
-                    // Errors are swallowed; the caller only sees an empty or null id.
-                    return id;
+                    // Errors are swallowed; the caller only sees an empty id.
+                    return new ChObjectId();
                 }
             }
 

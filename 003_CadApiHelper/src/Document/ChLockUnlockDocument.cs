@@ -36,9 +36,9 @@ namespace CadApiHelper.Document
 
         private void UnlockDocument()
         {
-            qtLocks--;
-            // Only the instance that took the lock can release it, because the others have a null
-            // docLock.
+            // The count stops at 0, as after a forced unlock; only the instance that took the lock
+            // can release it, because the others have a null docLock.
+            qtLocks = System.Math.Max(qtLocks - 1, 0);
             if (qtLocks == 0 && docLock != null)
             {
                 docLock.Dispose();

@@ -148,11 +148,14 @@ public static class ChEditor
         // any other type return false.
         var bp = objectCollection[0] as Polyline;
 
+        if (bp != null)
+            polyline = new ChPolyline(bp)
+            {
+                ObjectId = bp.ObjectId
+            };
+        // The traced objects are not in the database, so they are disposed once read.
+        foreach (DBObject traced in objectCollection) traced.Dispose();
         if (bp == null) return false;
-        polyline = new ChPolyline(bp)
-        {
-            ObjectId = bp.ObjectId
-        };
 
         if (polyline.Vertices.Count > 0)
         {
@@ -740,10 +743,9 @@ public static class ChEditor
         double width =0;
         using (var entity = new ChEditEntity(objectId, false))
         {
-            if (entity.DbObject == null) return;
+            // An object with no bounds gives no view to zoom to.
+            if (entity.DbObject?.Bounds == null) return;
             var bounds = entity.DbObject.Bounds;
-            // If the object has no bounds, center stays null and height and width stay 0, so the
-            // call to Zoom below receives a null point.
             if (bounds != null)
             {
                 center = ChPoint.Create(bounds.Value.MinPoint);

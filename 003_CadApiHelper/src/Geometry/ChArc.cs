@@ -83,9 +83,10 @@ namespace CadApiHelper.Geometry
         /// <param name="arc">Objeto arco à ser criado.</param>
         public ChArc(IChArc arc)
         {
-            _centerPoint = arc.CenterPoint;
-            _endPoint = arc.EndPoint;
-            _startPoint = arc.StartPoint;
+            // The points are copied, so moving the new arc leaves the given one where it is.
+            _centerPoint = arc.CenterPoint.To3dPoint().ToPoint();
+            _endPoint = arc.EndPoint.To3dPoint().ToPoint();
+            _startPoint = arc.StartPoint.To3dPoint().ToPoint();
             _radius = arc.Radius;
             _normal = arc.Normal;
             _endAngle = arc.EndAngle;
@@ -369,8 +370,10 @@ namespace CadApiHelper.Geometry
             Radius = tangentArc.Radius;
             var oz = tangentArc.Normal;
             Normal = new ChVector((vector2.Z < 0.0 ? oz.Negate() : oz).ToArray());
-            StartAngle = tangentArc.StartAngle;
-            EndAngle = tangentArc.EndAngle;
+            // The 3-point arc measures its own angles from its start point, so the angles from
+            // the X axis are those of its start and end points about the centre.
+            StartAngle = ChVector.Create(tangentArc.StartPoint.ToPoint().Subtract(CenterPoint)).Angle;
+            EndAngle = ChVector.Create(tangentArc.EndPoint.ToPoint().Subtract(CenterPoint)).Angle;
 
             // Always true; collinear points are not detected here.
             return true;
@@ -534,11 +537,9 @@ namespace CadApiHelper.Geometry
             hashCode = (hashCode * -1521134295) + EqualityComparer<IChPoint>.Default.GetHashCode(_centerPoint);
             hashCode = (hashCode * -1521134295) + _endAngle.GetHashCode();
             hashCode = (hashCode * -1521134295) + EqualityComparer<IChPoint>.Default.GetHashCode(_endPoint);
-            hashCode = (hashCode * -1521134295) + EqualityComparer<IChVector>.Default.GetHashCode(_normal);
             hashCode = (hashCode * -1521134295) + _radius.GetHashCode();
             hashCode = (hashCode * -1521134295) + _startAngle.GetHashCode();
             hashCode = (hashCode * -1521134295) + EqualityComparer<IChPoint>.Default.GetHashCode(_startPoint);
-            hashCode = (hashCode * -1521134295) + isValid.GetHashCode();
             hashCode = (hashCode * -1521134295) + EqualityComparer<IChPoint>.Default.GetHashCode(CenterPoint);
             hashCode = (hashCode * -1521134295) + EndAngle.GetHashCode();
             hashCode = (hashCode * -1521134295) + EqualityComparer<IChPoint>.Default.GetHashCode(EndPoint);

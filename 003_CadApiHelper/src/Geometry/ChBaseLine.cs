@@ -117,8 +117,8 @@ namespace CadApiHelper.Geometry
             }
 
             double ponto = x;
-            // Slopes of both lines over a unit x step; the larger one is the step divisor for the
-            // iteration.
+            // Slopes of both lines over a unit x step; their difference, the slope of the gap
+            // between the lines, is the step divisor for the iteration.
             double first = GetY(this, ponto - 0.5), second = GetY(this, ponto + 0.5), xAux, differenceLine, delta;
             differenceLine = second - first;
             first = GetY(r, ponto - 0.5);
@@ -126,14 +126,7 @@ namespace CadApiHelper.Geometry
             double differenceReta = second - first;
             first = GetY(this, ponto);
             second = GetY(r, ponto);
-            if (Math.Abs(differenceLine) > Math.Abs(differenceReta))
-            {
-                delta = differenceLine;
-            }
-            else
-            {
-                delta = differenceReta;
-            }
+            delta = differenceLine - differenceReta;
             int count = 0;
             // Stops when the two y values differ by at most 0.0001, or after 100 steps, leaving x
             // and y unchanged.
@@ -246,8 +239,10 @@ namespace CadApiHelper.Geometry
             {
                 return false;
             }
-            // An all-zero line, as built by the parameterless constructor, has no intersection.
-            if ((Math.Abs(r.A) < Tolerance) && (Math.Abs(r.B) < Tolerance) && (Math.Abs(r.C) < Tolerance))
+            // An all-zero line, as built by the parameterless constructor, on either side has no
+            // intersection.
+            if (((Math.Abs(r.A) < Tolerance) && (Math.Abs(r.B) < Tolerance) && (Math.Abs(r.C) < Tolerance))
+                || ((Math.Abs(_a) < Tolerance) && (Math.Abs(_b) < Tolerance) && (Math.Abs(_c) < Tolerance)))
             {
                 return false;
             }

@@ -137,9 +137,8 @@ namespace CadApiHelper.Geometry
         /// </summary>
         public IChSegment CopySegment()
         {
-            // The new circle shares the same Center reference, so translating the copy also moves
-            // the original.
-            return new ChCircle(Center, Radius);
+            // The copy has its own centre, so translating it leaves the original where it is.
+            return new ChCircle(Center.To3dPoint().ToPoint(), Radius);
         }
 
         /// <summary>
@@ -182,9 +181,7 @@ namespace CadApiHelper.Geometry
         public bool Equals(IChCircle other)
         {
             if (other == null) return false;
-            // A different IChCircle implementation makes this cast null, and the next line then
-            // throws instead of returning false.
-            var _circle1 = other as ChCircle;
+            var _circle1 = other;
 
             bool _pontoEqual = _circle1.Center.Equals(Center);
             // Exact double comparison with no tolerance, unlike IsOn.
@@ -202,10 +199,8 @@ namespace CadApiHelper.Geometry
             int hashCode = 346259955;
             var equalityComparer = EqualityComparer<IChPoint>.Default;
 
-            // IsValid is part of the hash but not of Equals, so two equal circles can hash
-            // differently when only IsValid differs.
+            // The members that Equals compares, and no others.
             hashCode = hashCode * -1521134295 + equalityComparer.GetHashCode(_center);
-            hashCode = hashCode * -1521134295 + _isValid.GetHashCode();
             hashCode = hashCode * -1521134295 + _radius.GetHashCode();
             return hashCode;
         }

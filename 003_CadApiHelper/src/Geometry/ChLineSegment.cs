@@ -109,11 +109,11 @@ namespace CadApiHelper.Geometry
         }
 
         /// <summary>
-        /// A new segment on the same point objects.
+        /// A new segment on copies of the points.
         /// </summary>
         public IChLineSegment Clone()
         {
-            return new ChLineSegment(StartPoint, EndPoint);
+            return new ChLineSegment(StartPoint.To3dPoint().ToPoint(), EndPoint.To3dPoint().ToPoint());
         }
 
         public IChSegment CopySegment()

@@ -46,9 +46,9 @@ namespace CadApiHelper.Geometry
                 cond2 = (m_inferiorRange <= auxiliarAngle && auxiliarAngle <= 2 * Math.PI)
                     || (0 <= auxiliarAngle && auxiliarAngle <= m_superiorRange);
             }
-            // Equal bounds mean the interval is the single angle.
+            // Equal bounds mean the interval is the single angle, or its opposite when asked.
             if (m_inferiorRange == m_superiorRange)
-                if (angle != m_inferiorRange)
+                if (angle != m_inferiorRange && !(verifyInverseAngle && auxiliarAngle == m_inferiorRange))
                     return false;
             if (m_inferiorRange < m_superiorRange)
                 return ((m_inferiorRange <= angle && angle <= m_superiorRange) || cond1);

@@ -15,9 +15,9 @@ namespace CadApiHelper.Layer
         /// <summary>
         /// Never null: the id IsNull when the layer is missing or the name is null.
         /// </summary>
-        public static ChObjectId GetObjectId(string name)
+        public static ChObjectId GetObjectId(string name, Database database = null)
         {
-            Database acDatabase = Application.DocumentManager.MdiActiveDocument.Database;
+            Database acDatabase = database ?? Application.DocumentManager.MdiActiveDocument.Database;
             using (Transaction tr = acDatabase.TransactionManager.StartTransaction())
             {
                 var table = (LayerTable)tr.GetObject(acDatabase.LayerTableId, OpenMode.ForRead);

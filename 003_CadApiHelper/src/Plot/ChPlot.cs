@@ -141,8 +141,7 @@ namespace CadApiHelper.Plot
 
                                 // The dialog, the plot and the document are started once, on the
                                 // first sheet, so all sheets go into a single output. With an
-                                // empty idCol the loop never runs, yet EndDocument and EndPlot
-                                // below are still called.
+                                // empty idCol the loop never runs and nothing is plotted.
                                 if (numSheet == 1)
                                 {
                                     acPlProgDlg.set_PlotMsgString(
@@ -206,6 +205,8 @@ namespace CadApiHelper.Plot
                                 // Increment the sheet count
                                 numSheet++;
                             }
+                            if (idCol.Count == 0)
+                                return;
                             // Finish the document
                             acPlEng.EndDocument(null);
 

@@ -12,7 +12,7 @@ using CADEdt = ZwSoft.ZwCAD.EditorInput;
 namespace CadApiHelper.Entities.Jig {
     /// <summary>
     /// Reshapes an arc through a start, second and end point. arcModification picks which point
-    /// follows the cursor, and the arc is rebuilt from the three points.
+    /// follows the cursor, and the arc is rebuilt from the three points; the centre moves the arc.
     /// </summary>
     public class ChArcJig : CADEdt.EntityJig {
         private readonly ArcModification arcModification;
@@ -103,6 +103,11 @@ namespace CadApiHelper.Entities.Jig {
                 EndPoint = DragPoint.ToPoint();
                 break;
                 case ArcModification.Center:
+                // The centre carries the three points with it, so the whole arc moves.
+                double dx = DragPoint.X - Center.X, dy = DragPoint.Y - Center.Y;
+                StartPoint = StartPoint.RetangularPoint(dx, dy);
+                SecondPoint = SecondPoint.RetangularPoint(dx, dy);
+                EndPoint = EndPoint.RetangularPoint(dx, dy);
                 Center = DragPoint.ToPoint();
                 break;
             }
@@ -128,8 +133,10 @@ namespace CadApiHelper.Entities.Jig {
 
             Arc.Center = arc.Center;
             Arc.Radius = arc.Radius;
-            Arc.StartAngle = arc.StartAngle;
-            Arc.EndAngle = arc.EndAngle;
+            // The 3-point arc measures its own angles from its start point; the entity's are
+            // from the X axis.
+            Arc.StartAngle = ChVector.Create(arc.StartPoint.ToPoint().Subtract(arc.Center.ToPoint())).Angle;
+            Arc.EndAngle = ChVector.Create(arc.EndPoint.ToPoint().Subtract(arc.Center.ToPoint())).Angle;
             return true;
         }
 
