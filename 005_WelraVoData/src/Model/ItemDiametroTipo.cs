@@ -4,8 +4,7 @@ using System;
 namespace WelraVo.Data.Model
 {
 	/// <summary>
-	/// Link row between an item and a diameter type. Equality goes by Id only. GetHashCode is not
-	/// overridden.
+	/// Link row between an item and a diameter type. Equality and the hash go by Id only.
 	/// </summary>
 	[Serializable]
 	public class ItemDiametroTipo : IEntityId, IEquatable<ItemDiametroTipo>
@@ -26,5 +25,9 @@ namespace WelraVo.Data.Model
 				return true;
 			return Id == other.Id;
 		}
+
+		public override bool Equals(object obj) => Equals(obj as ItemDiametroTipo);
+
+		public override int GetHashCode() => Id.GetHashCode();
 	}
 }

@@ -100,14 +100,6 @@ namespace WelraVo.Data.Repositories
                 },
 
                  new EstimativaConsumoDiaria()
-                 {
-                     Nome = "Residencias de luxo",
-                     UnidadeEnum = UnidadeEstimativaConsumo.PerCapita,
-                     ConsumoMinimo = 300,
-                     ConsumoMaximo = 400,
-                     TipoPredioEnum = TipoPredio.Residencial
-                 },
-                 new EstimativaConsumoDiaria()
                 {
                     Nome = "Apartamentos - Quarto da Empregada",
                     UnidadeEnum = UnidadeEstimativaConsumo.PerCapita,
@@ -294,7 +286,7 @@ namespace WelraVo.Data.Repositories
                     new EstimativaConsumoDiaria()
                     {
                         Nome = "Matadouros (para animais de pequeno porte)",
-                        UnidadeEnum = UnidadeEstimativaConsumo.PorOperario,
+                        UnidadeEnum = UnidadeEstimativaConsumo.PorAnimalAbtido,
                         ConsumoMinimo = 150,
                         TipoPredioEnum = TipoPredio.ServicoIndustrial
                     },

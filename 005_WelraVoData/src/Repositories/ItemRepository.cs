@@ -81,11 +81,11 @@ namespace WelraVo.Data.Repositories
 
         /// <summary>
         /// Fills Blocos with their Saidas, DiametroTipos, SubItems and ItemLinha for each item. All items use
-        /// the same connection from Parallel.ForEach, and nested ForEach calls run for the blocks.
+        /// the same connection, which takes one query at a time, so items and blocks are read in turn.
         /// </summary>
         private void GetItensRelationship(DbSession db, IEnumerable<Item> items)
         {
-            System.Threading.Tasks.Parallel.ForEach(items, item =>
+            items.ToList().ForEach(item =>
             {
 
                 //get ItensOutLets
@@ -97,7 +97,7 @@ namespace WelraVo.Data.Repositories
                     item.Blocos = itensOutlets.ToList();
 
 
-                    System.Threading.Tasks.Parallel.ForEach(item.Blocos,
+                    item.Blocos.ForEach(
                         (Bloco bl) =>
                         {
                             var saidas = db.Connection.Select<Saida>(s => s.IdBloco == bl.Id);
