@@ -743,9 +743,9 @@ public static class ChEditor
         double width =0;
         using (var entity = new ChEditEntity(objectId, false))
         {
-            // An object with no bounds gives no view to zoom to.
-            if (entity.DbObject?.Bounds == null) return;
+            if (entity.DbObject == null) return;
             var bounds = entity.DbObject.Bounds;
+            // If the object has no bounds, center stays null and there is no view to zoom to.
             if (bounds != null)
             {
                 center = ChPoint.Create(bounds.Value.MinPoint);
@@ -763,6 +763,7 @@ public static class ChEditor
             width *= scale;
         }
 
+        if (center == null) return;
         Zoom(center, height, width);
     }
 

@@ -372,8 +372,8 @@ namespace CadApiHelper.Geometry
             Normal = new ChVector((vector2.Z < 0.0 ? oz.Negate() : oz).ToArray());
             // The 3-point arc measures its own angles from its start point, so the angles from
             // the X axis are those of its start and end points about the centre.
-            StartAngle = ChVector.Create(tangentArc.StartPoint.ToPoint().Subtract(CenterPoint)).Angle;
-            EndAngle = ChVector.Create(tangentArc.EndPoint.ToPoint().Subtract(CenterPoint)).Angle;
+            StartAngle = CenterPoint.AngleFromXAxis(tangentArc.StartPoint.ToPoint());
+            EndAngle = CenterPoint.AngleFromXAxis(tangentArc.EndPoint.ToPoint());
 
             // Always true; collinear points are not detected here.
             return true;

@@ -135,8 +135,8 @@ namespace CadApiHelper.Entities.Jig {
             Arc.Radius = arc.Radius;
             // The 3-point arc measures its own angles from its start point; the entity's are
             // from the X axis.
-            Arc.StartAngle = ChVector.Create(arc.StartPoint.ToPoint().Subtract(arc.Center.ToPoint())).Angle;
-            Arc.EndAngle = ChVector.Create(arc.EndPoint.ToPoint().Subtract(arc.Center.ToPoint())).Angle;
+            Arc.StartAngle = arc.Center.ToPoint().AngleFromXAxis(arc.StartPoint.ToPoint());
+            Arc.EndAngle = arc.Center.ToPoint().AngleFromXAxis(arc.EndPoint.ToPoint());
             return true;
         }
 
