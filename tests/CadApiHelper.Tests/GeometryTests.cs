@@ -271,6 +271,18 @@ namespace CadApiHelper.Tests
             var grown = new ChPolyline(points, true);
             grown.AddVertice(P(-1, 1));
             Assert.Equal(5, grown.Area, 9);
+            // Vertices added one by one to an empty polyline: (0,0), (2,0), (2,2) give 2 sides of
+            // length 4; (0,0) then the arc through (1,1) to (2,0) gives one half circle, length PI.
+            var drawn = ChPolyline.Create();
+            drawn.AddVertice(P(0, 0));
+            drawn.AddVertice(P(2, 0));
+            drawn.AddVertice(P(2, 2));
+            Assert.Equal((3, 2, 4.0), (drawn.CountVertices, drawn.CountSegments, drawn.Length));
+            var drawnArc = ChPolyline.Create();
+            drawnArc.AddVertice(P(0, 0));
+            drawnArc.AddVertice(P(1, 1), P(2, 0));
+            Assert.Equal(1, drawnArc.CountSegments);
+            Assert.Equal(Math.PI, drawnArc.Length, 9);
             // The square closed from (1,0), on its bottom side: FixVertices joins (0,0)-(1,0)-(2,0),
             // and the square stays closed, 4 sides of length 8.
             var fixedSquare = new ChPolyline(new List<IChPoint> { P(1, 0), P(2, 0), P(2, 2), P(0, 2), P(0, 0) }, true);

@@ -253,6 +253,12 @@ namespace CadApiHelper.Geometry
             {
                 return;
             }
+            // A polyline of one point, a zero-length segment, becomes the arc from that point.
+            if (countVertice == 1 && this.segments[0].Length == 0)
+            {
+                this.segments[0] = ChArc.Create(this.segments[0].StartPoint, secondPointArc, endPointArc);
+                return;
+            }
 
             if (index > countVertice || index < 0)
             {
@@ -284,8 +290,16 @@ namespace CadApiHelper.Geometry
         {
             // Index of the last vertex, which is the segment count.
             var countVertice = this.segments.Count;
+            // The first vertex is a zero-length segment, as in a polyline made from one point; the
+            // second vertex ends that segment.
             if (countVertice == 0)
             {
+                this.segments.Add(ChLineSegment.Create(point, point));
+                return;
+            }
+            if (countVertice == 1 && this.segments[0].Length == 0)
+            {
+                this.segments[0].EndPoint = point;
                 return;
             }
 

@@ -7,19 +7,24 @@ namespace WelraVo.Data.Repositories.Mappers
 {
     public static class RegisterMappings
     {
+        /// <summary>
+        /// FluentMapper takes each map once per process, and both 004 and WelraVoEntities register.
+        /// </summary>
+        private static bool mapeamentoRegistrado;
+
         public static void Register()
         {
-            // Set outside the try so the foreign-key resolver is in place even if the map
-            // initialization below throws.
+            // Set first so the foreign-key resolver is in place even if the map initialization
+            // below throws.
             Dommel.DommelMapper.SetForeignKeyPropertyResolver(new WelraVoForeignKeyPropertyResolver());
 
-            // Every exception is discarded, so Register returns normally even when mapping setup
-            // fails.
-            try
+            // A later call keeps the maps already registered; a failure while mapping reaches the
+            // caller.
+            if (!mapeamentoRegistrado)
             {
                 InicializacaoMapeamento();
+                mapeamentoRegistrado = true;
             }
-            catch (Exception) { }
         }
 
         private static void InicializacaoMapeamento()
