@@ -1,7 +1,6 @@
 using Dapper.FluentMap;
 using Dapper.FluentMap.Dommel;
 using WelraVo.Data.Model;
-using System;
 
 namespace WelraVo.Data.Repositories.Mappers
 {
