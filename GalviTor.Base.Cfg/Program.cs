@@ -13,9 +13,7 @@ namespace GalviTor.Base.Cfg
             // the folder that holds this executable.
             DirectoryInfo pathBase = new DirectoryInfo( new Uri(Assembly.GetExecutingAssembly().CodeBase).LocalPath).Parent;
 
-            DirectoryInfo[] directoryInfos = pathBase.GetDirectories();
-
-            foreach (DirectoryInfo item in directoryInfos)
+            foreach (DirectoryInfo item in pathBase.GetDirectories())
             {
                 // The match ignores case, as Windows folder names do.
                 if (item.Name.Equals("Cadastro", StringComparison.OrdinalIgnoreCase))
