@@ -174,8 +174,8 @@ namespace WelraVo.Cadastro.Managers
                 return Vista.Indefinida;
 
             // 25.1_TOP.dwg yields "TOP", so a code with a dot keeps its view.
-            var based = Path.GetFileNameWithoutExtension(name).Split('_').Last();
-            switch (based.ToUpper())
+            var sufixo = Path.GetFileNameWithoutExtension(name).Split('_').Last();
+            switch (sufixo.ToUpper())
             {
                 case "TOP":
                 case "1":
