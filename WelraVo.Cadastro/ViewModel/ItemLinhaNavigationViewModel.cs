@@ -73,9 +73,9 @@ namespace WelraVo.Cadastro.ViewModel
         /// Handles close events for any tab, saved or not, and shuts the dialog once the last tab
         /// is gone.
         /// </summary>
-        private void OnItemEditClose(CloseItemLinhaEventArgs obj)
+        private void OnItemEditClose(CloseItemLinhaEventArgs args)
         {
-            if (obj == null)
+            if (args == null)
             {
                 return;
             }
@@ -90,7 +90,7 @@ namespace WelraVo.Cadastro.ViewModel
             {
                 // Tabs are matched by record id; a new record's id is whatever the wrapper holds
                 // before the database assigns one.
-                var item = this.Itens.FirstOrDefault(x => x.Item.Id == obj.Item.Id);
+                var item = this.Itens.FirstOrDefault(x => x.Item.Id == args.Item.Id);
                 if (item != null)
                 {
                     this.Itens.Remove(item);

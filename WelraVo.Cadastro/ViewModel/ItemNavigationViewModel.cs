@@ -65,9 +65,9 @@ namespace WelraVo.Cadastro.ViewModel
             }
         }
 
-        private void OnItemEditClose(CloseItemEventArgs obj)
+        private void OnItemEditClose(CloseItemEventArgs args)
         {
-            if (obj == null)
+            if (args == null)
             {
                 return;
             }
@@ -80,7 +80,7 @@ namespace WelraVo.Cadastro.ViewModel
             else
             {
                 // Tabs are matched by record id taken from the event's item.
-                var item = this.Itens.FirstOrDefault(x => x.Item.Id == obj.Item.Id);
+                var item = this.Itens.FirstOrDefault(x => x.Item.Id == args.Item.Id);
                 if (item != null)
                 {
                     this.Itens.Remove(item);

@@ -428,24 +428,24 @@ namespace WelraVo.Cadastro.ViewModel
         /// not present in ItensLinha is treated as a new record and appended; otherwise the
         /// visible wrapper is updated.
         /// </summary>
-        private void OnCloseItemLinhaEvent(CloseItemLinhaEventArgs obj)
+        private void OnCloseItemLinhaEvent(CloseItemLinhaEventArgs args)
         {
-            if (obj == null || !obj.IsSave)
+            if (args == null || !args.IsSave)
                 return;
 
-            ItemLinhaWrapper item = ItensLinha.FirstOrDefault(x => x.Id == obj.Item.Id);
+            ItemLinhaWrapper item = ItensLinha.FirstOrDefault(x => x.Id == args.Item.Id);
 
             if (item == null)
             {
-                ItensLinha.Add(obj.Item);
+                ItensLinha.Add(args.Item);
                 // Selecting the line reloads Itens through the ItemLinha setter. For a new line
                 // that list is empty.
                 ItemLinha = ItensLinha.LastOrDefault();
             }
             else
             {
-                item.Nome = obj.Item.Nome;
-                item.TipoItem = obj.Item.TipoItem;
+                item.Nome = args.Item.Nome;
+                item.TipoItem = args.Item.TipoItem;
                 ItemLinha = item;
             }
         }
@@ -454,26 +454,26 @@ namespace WelraVo.Cadastro.ViewModel
         /// Called when an item editor closes. A close without a save changes nothing. An unknown Id
         /// adds the item to the list; a known Id copies the edited fields onto the displayed wrapper.
         /// </summary>
-        private void OnCloseItemEvent(CloseItemEventArgs obj)
+        private void OnCloseItemEvent(CloseItemEventArgs args)
         {
-            if (obj == null || !obj.IsSave)
+            if (args == null || !args.IsSave)
                 return;
 
-            ItemWrapper item = Itens.FirstOrDefault(x => x.Id == obj.Item.Id);
+            ItemWrapper item = Itens.FirstOrDefault(x => x.Id == args.Item.Id);
 
             if (item == null)
             {
-                Itens.Add(obj.Item);
+                Itens.Add(args.Item);
                 return;
             }
             else
             {
-                item.Codigo = obj.Item.Codigo;
-                item.Nome = obj.Item.Nome;
-                item.ItemLinha = obj.Item.ItemLinha;
-                item.Blocos = obj.Item.Blocos;
-                item.DiametroTipos = obj.Item.DiametroTipos;
-                item.SubItems = obj.Item.SubItems;
+                item.Codigo = args.Item.Codigo;
+                item.Nome = args.Item.Nome;
+                item.ItemLinha = args.Item.ItemLinha;
+                item.Blocos = args.Item.Blocos;
+                item.DiametroTipos = args.Item.DiametroTipos;
+                item.SubItems = args.Item.SubItems;
                 // The copied fields are assigned directly, so UpdateDados is called to refresh the
                 // wrapper's derived data.
                 item.UpdateDados();
