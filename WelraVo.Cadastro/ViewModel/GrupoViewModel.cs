@@ -28,7 +28,7 @@ namespace WelraVo.Cadastro.ViewModel
         /// <summary>
         /// A blank name keeps the dialog open with the message in Erros.
         /// </summary>
-        private void OnSalvarCmd(IDialogService arg)
+        private void OnSalvarCmd(IDialogService dialog)
         {
             if (string.IsNullOrWhiteSpace(Nome))
             {
@@ -37,8 +37,8 @@ namespace WelraVo.Cadastro.ViewModel
             }
             this.Erros = "";
 
-            arg.DialogResult = true;
-            arg.Close();
+            dialog.DialogResult = true;
+            dialog.Close();
         }
     }
 }

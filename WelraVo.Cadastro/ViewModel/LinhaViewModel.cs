@@ -75,7 +75,7 @@ namespace WelraVo.Cadastro.ViewModel
             return retorno;
         }
 
-        private void OnSalvarCmd(IDialogService arg)
+        private void OnSalvarCmd(IDialogService dialog)
         {
             // Whitespace-only names are rejected like empty ones, and the dialog stays open with
             // the message in Erros.
@@ -102,9 +102,9 @@ namespace WelraVo.Cadastro.ViewModel
                 WelraVoEntities.Instance.Linhas.Add(Linha);
             }
            
-            // arg must be non-null when the name is valid.
-            arg.DialogResult = true;
-            arg.Close();
+            // dialog must be non-null when the name is valid.
+            dialog.DialogResult = true;
+            dialog.Close();
         }
     }
 }

@@ -37,7 +37,7 @@ namespace WelraVo.Cadastro.ViewModel
         /// Closes the dialog with a positive result only when an item is selected. Otherwise the
         /// dialog stays open and shows the message in Erros.
         /// </summary>
-        private void OnMoverCmd(IDialogService arg)
+        private void OnMoverCmd(IDialogService dialog)
         {
             if (this.ItemLinha == null)
             {
@@ -45,8 +45,8 @@ namespace WelraVo.Cadastro.ViewModel
                 return;
             }
             Erros = "";
-            arg.DialogResult = true;
-            arg.Close();
+            dialog.DialogResult = true;
+            dialog.Close();
         }
     }
 }

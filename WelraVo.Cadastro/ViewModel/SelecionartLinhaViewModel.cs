@@ -25,9 +25,9 @@ namespace WelraVo.Cadastro.ViewModel
         /// <summary>
         /// Closes the dialog without setting DialogResult; the selection stays in Linha.
         /// </summary>
-        private void OnAplicarCmd(IDialogService arg)
+        private void OnAplicarCmd(IDialogService dialog)
         {
-            arg.Close();
+            dialog.Close();
         }
     }
 }
