@@ -344,15 +344,15 @@ namespace WelraVo.Cadastro.ViewModel
         /// Deletes the selected items after confirmation. An item leaves the list only when the
         /// repository reports its delete succeeded.
         /// </summary>
-        private void OnExcluirItem(IList arg)
+        private void OnExcluirItem(IList selecionados)
         {
-            if (arg == null)
+            if (selecionados == null)
                 return;
 
             // The selection is copied first because removing from Itens can change the bound
             // selection list while it is being iterated.
             List<ItemWrapper> itemWrappers = new List<ItemWrapper>();
-            foreach (ItemWrapper item in arg)
+            foreach (ItemWrapper item in selecionados)
             {
                 itemWrappers.Add(item);
             }
@@ -372,13 +372,13 @@ namespace WelraVo.Cadastro.ViewModel
             }
         }
 
-        private void OnEditarItem(IList arg)
+        private void OnEditarItem(IList selecionados)
         {
-            if (arg == null)
+            if (selecionados == null)
                 return;
 
             List<ItemWrapper> itemWrappers = new List<ItemWrapper>();
-            foreach (ItemWrapper item in arg)
+            foreach (ItemWrapper item in selecionados)
             {
                 itemWrappers.Add(item);
             }
@@ -484,13 +484,13 @@ namespace WelraVo.Cadastro.ViewModel
         /// Deletes item lines after confirmation. The currently selected item line is always
         /// included, even when it is not among the selected rows.
         /// </summary>
-        private void OnExcluirItemLinha(IList arg)
+        private void OnExcluirItemLinha(IList selecionados)
         {
-            if (arg == null)
+            if (selecionados == null)
                 return;
 
             List<ItemLinhaWrapper> itens = new List<ItemLinhaWrapper>();
-            foreach (ItemLinhaWrapper item in arg)
+            foreach (ItemLinhaWrapper item in selecionados)
             {
                 itens.Add(item);
             }
@@ -522,13 +522,13 @@ namespace WelraVo.Cadastro.ViewModel
             }
         }
 
-        private void OnEditarItemLinha(IList arg)
+        private void OnEditarItemLinha(IList selecionados)
         {
-            if (arg == null)
+            if (selecionados == null)
                 return;
 
             List<ItemLinhaWrapper> itemWrappers = new List<ItemLinhaWrapper>();
-            foreach (ItemLinhaWrapper itemLinha in arg)
+            foreach (ItemLinhaWrapper itemLinha in selecionados)
             {
                 itemWrappers.Add(itemLinha);
             }
