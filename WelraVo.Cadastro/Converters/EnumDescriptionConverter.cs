@@ -16,8 +16,7 @@ namespace WelraVo.Cadastro.Converters
             {
                 // A non-enum or null value throws here and is caught, so the binding gets null.
                 var myEnum = (Enum)value;
-                string description = GetEnumDescription(myEnum);
-                return description;
+                return GetEnumDescription(myEnum);
             }
             catch (Exception)
             {

@@ -590,9 +590,7 @@ namespace WelraVo.Cadastro.ViewModel
             Linha linha = Linha.Model;
 
             LinhaView linhaView = new LinhaView(linha, true);
-            var ret = linhaView.ShowDialog();
-
-            if (ret != true)
+            if (linhaView.ShowDialog() != true)
                 return;
 
             Linha.Nome = linha.Nome;
@@ -614,9 +612,7 @@ namespace WelraVo.Cadastro.ViewModel
             var linha = new LinhaWrapper(new Linha() { Grupo = Grupo.Model, IdGrupo = Grupo.Id, Indice = Linhas.Count + 1 });
 
             LinhaView linhaView = new LinhaView(linha.Model, false);
-            var ret = linhaView.ShowDialog();
-
-            if (ret != true)
+            if (linhaView.ShowDialog() != true)
                 return;
 
             // LinhaView has already saved the line, with the IdGrupo given above.
@@ -630,9 +626,7 @@ namespace WelraVo.Cadastro.ViewModel
 
             GrupoView window = new GrupoView();
             window.DataContext = grupoViewModel;
-            var ret = window.ShowDialog();
-
-            if (ret != true)
+            if (window.ShowDialog() != true)
                 return;
 
             // The name check is an exact == comparison made against the database, not against the
@@ -669,9 +663,7 @@ namespace WelraVo.Cadastro.ViewModel
 
             GrupoView window = new GrupoView();
             window.DataContext = grupoViewModel;
-            var ret = window.ShowDialog();
-
-            if (ret != true)
+            if (window.ShowDialog() != true)
                 return;
 
             // A change in letter case alone skips the duplicate check. Any other rename must not
