@@ -344,15 +344,15 @@ namespace WelraVo.Cadastro.ViewModel
         /// Deletes the selected items after confirmation. An item leaves the list only when the
         /// repository reports its delete succeeded.
         /// </summary>
-        private void OnExcluirItem(IList arg)
+        private void OnExcluirItem(IList selecionados)
         {
-            if (arg == null)
+            if (selecionados == null)
                 return;
 
             // The selection is copied first because removing from Itens can change the bound
             // selection list while it is being iterated.
             List<ItemWrapper> itemWrappers = new List<ItemWrapper>();
-            foreach (ItemWrapper item in arg)
+            foreach (ItemWrapper item in selecionados)
             {
                 itemWrappers.Add(item);
             }
@@ -372,13 +372,13 @@ namespace WelraVo.Cadastro.ViewModel
             }
         }
 
-        private void OnEditarItem(IList arg)
+        private void OnEditarItem(IList selecionados)
         {
-            if (arg == null)
+            if (selecionados == null)
                 return;
 
             List<ItemWrapper> itemWrappers = new List<ItemWrapper>();
-            foreach (ItemWrapper item in arg)
+            foreach (ItemWrapper item in selecionados)
             {
                 itemWrappers.Add(item);
             }
@@ -428,24 +428,24 @@ namespace WelraVo.Cadastro.ViewModel
         /// not present in ItensLinha is treated as a new record and appended; otherwise the
         /// visible wrapper is updated.
         /// </summary>
-        private void OnCloseItemLinhaEvent(CloseItemLinhaEventArgs obj)
+        private void OnCloseItemLinhaEvent(CloseItemLinhaEventArgs args)
         {
-            if (obj == null || !obj.IsSave)
+            if (args == null || !args.IsSave)
                 return;
 
-            ItemLinhaWrapper item = ItensLinha.FirstOrDefault(x => x.Id == obj.Item.Id);
+            ItemLinhaWrapper item = ItensLinha.FirstOrDefault(x => x.Id == args.Item.Id);
 
             if (item == null)
             {
-                ItensLinha.Add(obj.Item);
+                ItensLinha.Add(args.Item);
                 // Selecting the line reloads Itens through the ItemLinha setter. For a new line
                 // that list is empty.
                 ItemLinha = ItensLinha.LastOrDefault();
             }
             else
             {
-                item.Nome = obj.Item.Nome;
-                item.TipoItem = obj.Item.TipoItem;
+                item.Nome = args.Item.Nome;
+                item.TipoItem = args.Item.TipoItem;
                 ItemLinha = item;
             }
         }
@@ -454,26 +454,26 @@ namespace WelraVo.Cadastro.ViewModel
         /// Called when an item editor closes. A close without a save changes nothing. An unknown Id
         /// adds the item to the list; a known Id copies the edited fields onto the displayed wrapper.
         /// </summary>
-        private void OnCloseItemEvent(CloseItemEventArgs obj)
+        private void OnCloseItemEvent(CloseItemEventArgs args)
         {
-            if (obj == null || !obj.IsSave)
+            if (args == null || !args.IsSave)
                 return;
 
-            ItemWrapper item = Itens.FirstOrDefault(x => x.Id == obj.Item.Id);
+            ItemWrapper item = Itens.FirstOrDefault(x => x.Id == args.Item.Id);
 
             if (item == null)
             {
-                Itens.Add(obj.Item);
+                Itens.Add(args.Item);
                 return;
             }
             else
             {
-                item.Codigo = obj.Item.Codigo;
-                item.Nome = obj.Item.Nome;
-                item.ItemLinha = obj.Item.ItemLinha;
-                item.Blocos = obj.Item.Blocos;
-                item.DiametroTipos = obj.Item.DiametroTipos;
-                item.SubItems = obj.Item.SubItems;
+                item.Codigo = args.Item.Codigo;
+                item.Nome = args.Item.Nome;
+                item.ItemLinha = args.Item.ItemLinha;
+                item.Blocos = args.Item.Blocos;
+                item.DiametroTipos = args.Item.DiametroTipos;
+                item.SubItems = args.Item.SubItems;
                 // The copied fields are assigned directly, so UpdateDados is called to refresh the
                 // wrapper's derived data.
                 item.UpdateDados();
@@ -484,13 +484,13 @@ namespace WelraVo.Cadastro.ViewModel
         /// Deletes item lines after confirmation. The currently selected item line is always
         /// included, even when it is not among the selected rows.
         /// </summary>
-        private void OnExcluirItemLinha(IList arg)
+        private void OnExcluirItemLinha(IList selecionados)
         {
-            if (arg == null)
+            if (selecionados == null)
                 return;
 
             List<ItemLinhaWrapper> itens = new List<ItemLinhaWrapper>();
-            foreach (ItemLinhaWrapper item in arg)
+            foreach (ItemLinhaWrapper item in selecionados)
             {
                 itens.Add(item);
             }
@@ -522,13 +522,13 @@ namespace WelraVo.Cadastro.ViewModel
             }
         }
 
-        private void OnEditarItemLinha(IList arg)
+        private void OnEditarItemLinha(IList selecionados)
         {
-            if (arg == null)
+            if (selecionados == null)
                 return;
 
             List<ItemLinhaWrapper> itemWrappers = new List<ItemLinhaWrapper>();
-            foreach (ItemLinhaWrapper itemLinha in arg)
+            foreach (ItemLinhaWrapper itemLinha in selecionados)
             {
                 itemWrappers.Add(itemLinha);
             }
@@ -590,9 +590,7 @@ namespace WelraVo.Cadastro.ViewModel
             Linha linha = Linha.Model;
 
             LinhaView linhaView = new LinhaView(linha, true);
-            var ret = linhaView.ShowDialog();
-
-            if (ret != true)
+            if (linhaView.ShowDialog() != true)
                 return;
 
             Linha.Nome = linha.Nome;
@@ -614,9 +612,7 @@ namespace WelraVo.Cadastro.ViewModel
             var linha = new LinhaWrapper(new Linha() { Grupo = Grupo.Model, IdGrupo = Grupo.Id, Indice = Linhas.Count + 1 });
 
             LinhaView linhaView = new LinhaView(linha.Model, false);
-            var ret = linhaView.ShowDialog();
-
-            if (ret != true)
+            if (linhaView.ShowDialog() != true)
                 return;
 
             // LinhaView has already saved the line, with the IdGrupo given above.
@@ -630,9 +626,7 @@ namespace WelraVo.Cadastro.ViewModel
 
             GrupoView window = new GrupoView();
             window.DataContext = grupoViewModel;
-            var ret = window.ShowDialog();
-
-            if (ret != true)
+            if (window.ShowDialog() != true)
                 return;
 
             // The name check is an exact == comparison made against the database, not against the
@@ -669,9 +663,7 @@ namespace WelraVo.Cadastro.ViewModel
 
             GrupoView window = new GrupoView();
             window.DataContext = grupoViewModel;
-            var ret = window.ShowDialog();
-
-            if (ret != true)
+            if (window.ShowDialog() != true)
                 return;
 
             // A change in letter case alone skips the duplicate check. Any other rename must not
