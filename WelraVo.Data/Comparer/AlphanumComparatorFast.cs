@@ -11,13 +11,13 @@ namespace WelraVo.Data.Comparer
     {
         public int Compare(string  x, string  y)
         {
-            string s1 = x as string;
+            string s1 = x;
             // A null on either side compares as equal to anything.
             if (s1 == null)
             {
                 return 0;
             }
-            string s2 = y as string;
+            string s2 = y;
             if (s2 == null)
             {
                 return 0;

@@ -56,8 +56,7 @@ namespace WelraVo.Data.Repositories
                     result++;
                     // The key returned by the insert is cast to long and written back, so the
                     // caller's objects carry their new Id afterwards.
-                    long id = (long)db.Connection.Insert(x);
-                    x.Id = id;
+                    x.Id = (long)db.Connection.Insert(x);
                 }
 
                 return result;

@@ -54,7 +54,7 @@ namespace WelraVo.Data.Repositories
 
             using (var db = new DbSession())
             {
-                var data = db.Connection.Get<ItemLinha, Linha, ItemLinha>(id,
+                return db.Connection.Get<ItemLinha, Linha, ItemLinha>(id,
                 (item, linha) =>
                 {
                     item.Linha = linha;
@@ -64,8 +64,6 @@ namespace WelraVo.Data.Repositories
 
                     return item;
                 });
-
-                return data;
             }
         }
     }
