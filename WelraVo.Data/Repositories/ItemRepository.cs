@@ -88,13 +88,13 @@ namespace WelraVo.Data.Repositories
             items.ToList().ForEach(item =>
             {
 
-                //get ItensOutLets
-                var itensOutlets = db.Connection.Select<Bloco>(x => x.IdItem == item.Id);
+                //Blocos
+                var blocos = db.Connection.Select<Bloco>(x => x.IdItem == item.Id);
                 // Blocos, Saidas and DiametroTipos are assigned only when rows exist, so an item
                 // without any keeps whatever value the property already had.
-                if (itensOutlets != null && itensOutlets.Count() > 0)
+                if (blocos != null && blocos.Count() > 0)
                 {
-                    item.Blocos = itensOutlets.ToList();
+                    item.Blocos = blocos.ToList();
 
 
                     item.Blocos.ForEach(

@@ -54,15 +54,15 @@ namespace WelraVo.Data.Wrapper
                     // Diameters are grouped by name, not Id. Two DiametroTipo records with the
                     // same name are merged, and the first one's model is kept.
                     var diamtros = from x in listaDiamentroItem group x by x.NomeDiametroTipo into g orderby g.Key descending select g;
-                    foreach (var itemLinha in diamtros)
+                    foreach (var gDiametro in diamtros)
                     {
                         // Diameters with a null name are dropped, along with their items.
-                        if (itemLinha.Key != null)
+                        if (gDiametro.Key != null)
                         {
                             DiametroTipoWrapper dtWrapper = new DiametroTipoWrapper
                             {
-                                Model = itemLinha.First().DiametroTipo,
-                                Items = GetItens(itemLinha)
+                                Model = gDiametro.First().DiametroTipo,
+                                Items = GetItens(gDiametro)
                             };
                             wLinha.DiametroTipos.Add(dtWrapper);
                         }
