@@ -33,12 +33,12 @@ namespace WelraVo.Data.Converter
         {
             // Strips inch marks so only digits, a dot and a slash remain, e.g. "1.1/2”" becomes
             // "1.1/2".
-            string diametrostr2 =diametrostr.Replace("”", "").Replace("\"", "").Replace("''", "");
+            string diametroSemMarcas =diametrostr.Replace("”", "").Replace("\"", "").Replace("''", "");
 
             double result = double.PositiveInfinity;
 
             // The dot separates whole inches from the fraction here; it is not a decimal point.
-            var diametroPolegadaList = diametrostr2.Split('.');
+            var diametroPolegadaList = diametroSemMarcas.Split('.');
 
             if (diametroPolegadaList.Length == 0)
                 return result;
@@ -52,17 +52,17 @@ namespace WelraVo.Data.Converter
                     if (resultList.Length != 2)
                         return result;
 
-                    if (double.TryParse(resultList[0], out double parse0) && double.TryParse(resultList[1], out double parse1))
+                    if (double.TryParse(resultList[0], out double numerador) && double.TryParse(resultList[1], out double denominador))
                     {
                         // A plain fraction, e.g. 3/4, gives 0.75 × 25.4 = 19.05 mm.
-                        return (parse0 / parse1) * 25.4;
+                        return (numerador / denominador) * 25.4;
                     }
                     return result;
                 }
-                double i1 = 0;
-                if (double.TryParse(diametroPolegadaList[0], out i1))
+                double polegadas = 0;
+                if (double.TryParse(diametroPolegadaList[0], out polegadas))
                 {
-                    return i1 * 25.4;
+                    return polegadas * 25.4;
                 }
                 return result;
             }

@@ -59,15 +59,15 @@ namespace WelraVo.Data.Model
 
         public override int GetHashCode()
         {
-            int i = 62569566;
-            i = i * -1521134295 + this.Angulo.GetHashCode();
-            i = i * -1521134295 + this.Distancia.GetHashCode();
-            i = i * -1521134295 + this.IsRoscavel.GetHashCode();
-            i = i * -1521134295 + this.Unifilar.GetHashCode();
+            int hashCode = 62569566;
+            hashCode = hashCode * -1521134295 + this.Angulo.GetHashCode();
+            hashCode = hashCode * -1521134295 + this.Distancia.GetHashCode();
+            hashCode = hashCode * -1521134295 + this.IsRoscavel.GetHashCode();
+            hashCode = hashCode * -1521134295 + this.Unifilar.GetHashCode();
             // A null DiametroTipo adds nothing to the hash.
             if (this.DiametroTipo != null)
-                i = i * -1521134295 + this.DiametroTipo.GetHashCode();
-            return i;
+                hashCode = hashCode * -1521134295 + this.DiametroTipo.GetHashCode();
+            return hashCode;
         }
 
         public override string ToString()

@@ -23,8 +23,8 @@ namespace WelraVo.Data.Model
 
         public override bool Equals(object obj)
         {
-            UhcColetoresSubcoletores item2 = obj as UhcColetoresSubcoletores;
-            return item2 != null && this.Dn == item2.Dn;
+            UhcColetoresSubcoletores other = obj as UhcColetoresSubcoletores;
+            return other != null && this.Dn == other.Dn;
         }
 
         public bool Equals(UhcColetoresSubcoletores other)

@@ -51,12 +51,12 @@ namespace WelraVo.Data.Repositories
             {
                 int result = 0;
 
-                foreach (var x in entities)
+                foreach (var entity in entities)
                 {
                     result++;
                     // The key returned by the insert is cast to long and written back, so the
                     // caller's objects carry their new Id afterwards.
-                    x.Id = (long)db.Connection.Insert(x);
+                    entity.Id = (long)db.Connection.Insert(entity);
                 }
 
                 return result;
@@ -295,9 +295,9 @@ namespace WelraVo.Data.Repositories
             {
                 int result = 0;
 
-                foreach (var x in entities)
+                foreach (var entity in entities)
                 {
-                    var isUpdated = db.Connection.Update(x);
+                    var isUpdated = db.Connection.Update(entity);
 
                     if (isUpdated)
                         result++;
