@@ -7,7 +7,7 @@ namespace WelraVo.Data.Repositories.Mappers
     public static class RegisterMappings
     {
         /// <summary>
-        /// FluentMapper takes each map once per process, and both 004 and WelraVoEntities register.
+        /// FluentMapper takes each map once per process, and both WelraVo.Cadastro and WelraVoEntities register.
         /// </summary>
         private static bool mapeamentoRegistrado;
 
