@@ -51,13 +51,12 @@ namespace WelraVo.Data.Repositories
             {
                 int result = 0;
 
-                foreach (var x in entities)
+                foreach (var entity in entities)
                 {
                     result++;
                     // The key returned by the insert is cast to long and written back, so the
                     // caller's objects carry their new Id afterwards.
-                    long id = (long)db.Connection.Insert(x);
-                    x.Id = id;
+                    entity.Id = (long)db.Connection.Insert(entity);
                 }
 
                 return result;
@@ -296,9 +295,9 @@ namespace WelraVo.Data.Repositories
             {
                 int result = 0;
 
-                foreach (var x in entities)
+                foreach (var entity in entities)
                 {
-                    var isUpdated = db.Connection.Update(x);
+                    var isUpdated = db.Connection.Update(entity);
 
                     if (isUpdated)
                         result++;
