@@ -37,7 +37,7 @@ namespace CadApiHelper.Dictionary
             {
                 if (resList[i] != null)
                 {
-                    var item = GetInstanceFromResBuf(resList[i]) as T;
+                    var item = GetInstanceFromResBuf(resList[i]);
                     if (item != null)
                         res.Add(item);
                 }

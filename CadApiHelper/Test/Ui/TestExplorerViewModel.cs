@@ -198,7 +198,7 @@ namespace CadApiHelper
                 cl.Passed = !cl.Methods.Any(x => !x.Passed);
             }
 
-            private static void ExecuteTestNamespace(ChNamespaceTest ts, bool? failed = (bool?) null)
+            private static void ExecuteTestNamespace(ChNamespaceTest ts, bool? failed = null)
             {
                 foreach (ChClassTest cl in ts.Classes)
                 {
