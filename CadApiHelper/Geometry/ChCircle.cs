@@ -181,11 +181,10 @@ namespace CadApiHelper.Geometry
         public bool Equals(IChCircle other)
         {
             if (other == null) return false;
-            var _circle1 = other;
 
-            bool _pontoEqual = _circle1.Center.Equals(Center);
+            bool _pontoEqual = other.Center.Equals(Center);
             // Exact double comparison with no tolerance, unlike IsOn.
-            bool _raioEqual  = _circle1.Radius.Equals(Radius);
+            bool _raioEqual  = other.Radius.Equals(Radius);
 
             return _pontoEqual && _raioEqual;
         }

@@ -259,8 +259,6 @@ namespace CadApiHelper.Geometry
         /// <param name="pts">A relação de pontos da interseção.</param>
         public static bool IntersectionLineSegmentWithArc(IChLineSegment lineSegment, IChArc arc, List<IChPoint> pts)
         {
-            bool cruzaComArco = false;
-
             // Uses the full circle of the arc and then filters to the arc limits and the segment.
             IChCircle cricunferencia = ChCircle.Create(arc.CenterPoint, arc.Radius);
             var pontos = new List<IChPoint>();
@@ -269,7 +267,7 @@ namespace CadApiHelper.Geometry
                 return ChecksPointsInArcLimitsWithLineSegment(lineSegment, arc, pontos, pts);
             }
 
-            return cruzaComArco;
+            return false;
         }
 
         /// <summary>

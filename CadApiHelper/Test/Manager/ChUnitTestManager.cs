@@ -87,9 +87,8 @@ namespace CadApiHelper
                 {
                     // Unwraps the reflection wrapper so that assertion failures keep their assert
                     // message.
-                    if (e.InnerException is ChBaseAssertException ex)
+                    if (e.InnerException is ChBaseAssertException cex)
                     {
-                        ChBaseAssertException cex = e.InnerException as ChBaseAssertException;
                         methodTest.Message = cex.Message;
                         methodTest.Trace = cex.StackTrace;
                         methodTest.BaseAssertMessage = cex.BaseAssertMessage;

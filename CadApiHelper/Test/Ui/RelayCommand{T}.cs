@@ -52,8 +52,7 @@ namespace CadApiHelper
             {
                 if (this.targetCanExecuteMethod != null)
                 {
-                    T tparm = (T)parameter;
-                    return this.targetCanExecuteMethod(tparm);
+                    return this.targetCanExecuteMethod((T)parameter);
                 }
 
                 if (this.targetExecuteMethod != null || this.onIncluirFabricanteCommand != null)
