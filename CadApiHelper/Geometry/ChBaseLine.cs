@@ -130,7 +130,7 @@ namespace CadApiHelper.Geometry
             int count = 0;
             // Stops when the two y values differ by at most 0.0001, or after 100 steps, leaving x
             // and y unchanged.
-            while (Math.Abs(first - second) > 0.0001)
+            while (Math.Abs(first - second) > Tolerance)
             {
                 xAux = first - second;
                 ponto -= (xAux / delta);
