@@ -10,7 +10,7 @@ namespace CadApiHelper.LineType
     {
         public static string GetLinetypeName(ChObjectId linetypeId)
         {
-            // The false argument presumably opens the object read-only. A null or invalid id will
+            // The false argument opens the object read-only. A null or invalid id will
             // fail here rather than return an empty name.
             using (var linetype = new ChEditDbObject<LinetypeTableRecord>(linetypeId, false))
             {
