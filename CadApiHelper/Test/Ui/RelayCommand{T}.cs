@@ -18,9 +18,9 @@ namespace CadApiHelper
             /// <summary>
             /// The parameterless action runs whatever the parameter.
             /// </summary>
-            public RelayCommand(Action onIncluirFabricanteCommand)
+            public RelayCommand(Action parameterlessExecuteMethod)
             {
-                this.onIncluirFabricanteCommand = onIncluirFabricanteCommand;
+                this.parameterlessExecuteMethod = parameterlessExecuteMethod;
             }
 
             public RelayCommand(Action<T> targetExecuteMethod, Func<T, bool> targetCanExecuteMethod)
@@ -35,7 +35,7 @@ namespace CadApiHelper
 
             public event EventHandler CanExecuteChanged = delegate { };
 
-            private Action onIncluirFabricanteCommand;
+            private Action parameterlessExecuteMethod;
 
             private Func<T, bool> targetCanExecuteMethod;
 
@@ -55,7 +55,7 @@ namespace CadApiHelper
                     return this.targetCanExecuteMethod((T)parameter);
                 }
 
-                if (this.targetExecuteMethod != null || this.onIncluirFabricanteCommand != null)
+                if (this.targetExecuteMethod != null || this.parameterlessExecuteMethod != null)
                 {
                     return true;
                 }
@@ -75,7 +75,7 @@ namespace CadApiHelper
                 {
                     this.targetExecuteMethod((T)parameter);
                 }
-                this.onIncluirFabricanteCommand?.Invoke();
+                this.parameterlessExecuteMethod?.Invoke();
             }
 
             public void RaiseCanExecuteChanged()

@@ -293,16 +293,16 @@ namespace CadApiHelper
             /// </summary>
             private void SetResultsPassesFailed()
             {
-                int p = 0;
-                int f = 0;
+                int passedTests = 0;
+                int failedTests = 0;
                 foreach (ChNamespaceTest item in this.Tests)
                 {
-                    f += item.GetFailTests();
-                    p += item.GetPassedTests();
+                    failedTests += item.GetFailTests();
+                    passedTests += item.GetPassedTests();
                 }
 
-                this.Passed = p.ToString();
-                this.Failed = f.ToString();
+                this.Passed = passedTests.ToString();
+                this.Failed = failedTests.ToString();
             }
 
             #endregion
