@@ -150,7 +150,7 @@ namespace CadApiHelper.Geometry
             get
             {
                 var aux = new List<double>();
-                double angle_mld;
+                double middleAngle;
 
                 // Midpoint is the average of the two angles, half a turn on for an arc that
                 // crosses angle 0.
@@ -163,9 +163,9 @@ namespace CadApiHelper.Geometry
                     aux.AddRange(new List<double> { StartAngle, EndAngle });
                 }
 
-                angle_mld = ((aux[1] - aux[0]) / 2) + aux[0] + (StartAngle > EndAngle ? Math.PI : 0);
+                middleAngle = ((aux[1] - aux[0]) / 2) + aux[0] + (StartAngle > EndAngle ? Math.PI : 0);
 
-                return CenterPoint.PolarPoint(angle_mld, Radius);
+                return CenterPoint.PolarPoint(middleAngle, Radius);
             }
         }
 
@@ -177,14 +177,14 @@ namespace CadApiHelper.Geometry
             get
             {
                 // Bulge is tan of a quarter of the swept angle; a half circle gives tan(PI/4) = 1.
-                double ed_angle = EndAngle - StartAngle;
-                if (ed_angle < 0)
+                double sweptAngle = EndAngle - StartAngle;
+                if (sweptAngle < 0)
                 {
-                    ed_angle += 2.0 * Math.PI;
+                    sweptAngle += 2.0 * Math.PI;
                 }
                 // The sign of the summed normal components sets the bulge direction; a zero sum
                 // gives bulge 0.
-                return Math.Tan(ed_angle / 4.0) * Math.Sign(Normal.Z + Normal.Y + Normal.X);
+                return Math.Tan(sweptAngle / 4.0) * Math.Sign(Normal.Z + Normal.Y + Normal.X);
             }
         }
 
@@ -431,31 +431,31 @@ namespace CadApiHelper.Geometry
             switch (segment.SegmentType)
             {
                 case ChSegmentType.Arc:
-                    var arena = segment as IChArc;
-                    if (arena == null)
+                    var arc = segment as IChArc;
+                    if (arc == null)
                     {
                         return false;
                     }
 
-                    return ChIntersectionHelper.IntersectionArctWithArc(this, arena, points);
+                    return ChIntersectionHelper.IntersectionArctWithArc(this, arc, points);
 
                 case ChSegmentType.Line:
-                    var arenaLinha = segment as ChLineSegment;
-                    if (arenaLinha == null)
+                    var lineSegment = segment as ChLineSegment;
+                    if (lineSegment == null)
                     {
                         return false;
                     }
 
-                    return ChIntersectionHelper.IntersectionLineSegmentWithArc(arenaLinha, this, points);
+                    return ChIntersectionHelper.IntersectionLineSegmentWithArc(lineSegment, this, points);
 
                 case ChSegmentType.Circle:
-                    var arcaCirculo = segment as ChCircle;
-                    if (arcaCirculo == null)
+                    var circle = segment as ChCircle;
+                    if (circle == null)
                     {
                         return false;
                     }
 
-                    return ChIntersectionHelper.IntersectionCircletWithArc(arcaCirculo, this, points);
+                    return ChIntersectionHelper.IntersectionCircletWithArc(circle, this, points);
                 default:
                     return false;
             }

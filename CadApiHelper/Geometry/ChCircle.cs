@@ -282,10 +282,10 @@ namespace CadApiHelper.Geometry
         /// <returns>Verdadeiro ou falso.</returns>
         public bool IsOn(IChPoint point, double tolerance)
         {
-            var x = Math.Abs(Center.Distance(point));
+            var distance = Math.Abs(Center.Distance(point));
             // True when the distance from the center is within tolerance of the radius, e.g.
             // radius 5 and distance 5.0005 with tolerance 0.001.
-            return Math.Abs(x - Radius) <= tolerance;
+            return Math.Abs(distance - Radius) <= tolerance;
         }
 
         /// <summary>

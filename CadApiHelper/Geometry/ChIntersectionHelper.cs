@@ -260,9 +260,9 @@ namespace CadApiHelper.Geometry
         public static bool IntersectionLineSegmentWithArc(IChLineSegment lineSegment, IChArc arc, List<IChPoint> pts)
         {
             // Uses the full circle of the arc and then filters to the arc limits and the segment.
-            IChCircle cricunferencia = ChCircle.Create(arc.CenterPoint, arc.Radius);
+            IChCircle circle = ChCircle.Create(arc.CenterPoint, arc.Radius);
             var pontos = new List<IChPoint>();
-            if (IntersectionLineSegmentWithCircle(lineSegment, cricunferencia, pontos))
+            if (IntersectionLineSegmentWithCircle(lineSegment, circle, pontos))
             {
                 return ChecksPointsInArcLimitsWithLineSegment(lineSegment, arc, pontos, pts);
             }

@@ -435,27 +435,27 @@ namespace CadApiHelper.Geometry
             // included angle is 4·atan(bulge), so a bulge of 1 gives π, a semicircle. Needs at
             // least one vertex.
             var pt = pl.GetPoint2dAt(0);
-            double df = 0.0;
+            double area = 0.0;
             var blg = pl.GetBulgeAt(0);
             int n = pl.NumberOfVertices - 1;
             if (blg != 0.0)
             {
-                var cav = pl.GetArcSegment2dAt(0);
-                double r  = cav.Radius;
-                double ed = 4.0 * Math.Atan(blg);
-                df += ArcAlgebraicArea(r, ed);
+                var arc = pl.GetArcSegment2dAt(0);
+                double r  = arc.Radius;
+                double includedAngle = 4.0 * Math.Atan(blg);
+                area += ArcAlgebraicArea(r, includedAngle);
             }
             for (int j = 1; j < n; j++)
             {
-                df += TriangleAlgebraicArea(pt.ToPoint(), pl.GetPoint2dAt(j).ToPoint(),
+                area += TriangleAlgebraicArea(pt.ToPoint(), pl.GetPoint2dAt(j).ToPoint(),
                     pl.GetPoint2dAt(j + 1).ToPoint());
                 blg = pl.GetBulgeAt(j);
                 if (blg != 0.0)
                 {
-                    var cav = pl.GetArcSegment2dAt(j);
-                    double r = cav.Radius;
-                    double ed = 4.0 * Math.Atan(blg);
-                    df += ArcAlgebraicArea(r, ed);
+                    var arc = pl.GetArcSegment2dAt(j);
+                    double r = arc.Radius;
+                    double includedAngle = 4.0 * Math.Atan(blg);
+                    area += ArcAlgebraicArea(r, includedAngle);
                 }
             }
             // The last bulge covers the closing segment, which is present only when the polyline
@@ -463,12 +463,12 @@ namespace CadApiHelper.Geometry
             blg = pl.GetBulgeAt(n);
             if (blg != 0.0)
             {
-                var cav = pl.GetArcSegment2dAt(n);
-                double r = cav.Radius;
-                double ed = 4.0 * Math.Atan(blg);
-                df += ArcAlgebraicArea(r, ed);
+                var arc = pl.GetArcSegment2dAt(n);
+                double r = arc.Radius;
+                double includedAngle = 4.0 * Math.Atan(blg);
+                area += ArcAlgebraicArea(r, includedAngle);
             }
-            return df;
+            return area;
         }
 
         private List<IChPoint> GetVertices()
