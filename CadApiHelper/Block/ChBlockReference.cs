@@ -158,13 +158,13 @@ namespace CadApiHelper.Block
             blockName = blockName.Trim();
 
             ChObjectId blockId = new ChObjectId();
-            var space = GetBlockReference(blockFileName, insertPoint, blockName, ref blockId);
+            var blockRef = GetBlockReference(blockFileName, insertPoint, blockName, ref blockId);
             // On failure the id returned is not a reference id; the cause is in GetErrors.
-            if (space == null)
+            if (blockRef == null)
                 return blockId;
 
-            space.SetDatabaseDefaults();
-            space.Rotation = rotation;
+            blockRef.SetDatabaseDefaults();
+            blockRef.Rotation = rotation;
 
             // The layer is applied only if it exists. An unknown name silently keeps the default
             // layer.
@@ -172,13 +172,13 @@ namespace CadApiHelper.Block
             {
                 var objLayer = Layer.ChLayers.GetObjectId(layer);
                 if (!objLayer.IsNull)
-                    space.LayerId = objLayer;
+                    blockRef.LayerId = objLayer;
             }
 
-            space.ScaleFactors = new Scale3d(scaleX, scaleY, scaleZ);
+            blockRef.ScaleFactors = new Scale3d(scaleX, scaleY, scaleZ);
             // The reference must be in the database first, because InsertAttribute reopens it by
             // id and uses its BlockTransform.
-            var idBlk = (ObjectId)Entities.ChEntity.AddEntityToDatabase(space);
+            var idBlk = (ObjectId)Entities.ChEntity.AddEntityToDatabase(blockRef);
 
             InsertAttribute(idBlk, blockName, angleAttribute);
 
@@ -228,12 +228,12 @@ namespace CadApiHelper.Block
 
             // OnlyShadow only previews the block. Nothing is added to the database until Jig
             // returns true.
-            var ed = new ChEntityJig(blockRef, ptBase, actionsMessages, JigBehavior.OnlyShadow);
-            if (ed.Jig())
+            var jig = new ChEntityJig(blockRef, ptBase, actionsMessages, JigBehavior.OnlyShadow);
+            if (jig.Jig())
             {
-                blockRef.Position = new Point3d(ed.PtDestino.AsArray());
-                blockRef.Rotation = ed.Angle;
-                blockRef.ScaleFactors = new Scale3d(ed.Scale);
+                blockRef.Position = new Point3d(jig.PtDestino.AsArray());
+                blockRef.Rotation = jig.Angle;
+                blockRef.ScaleFactors = new Scale3d(jig.Scale);
 
                 var idBlk = (ObjectId)Entities.ChEntity.AddEntityToDatabase(blockRef);
 

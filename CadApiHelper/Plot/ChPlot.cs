@@ -165,14 +165,14 @@ namespace CadApiHelper.Plot
                                     acPlEng.BeginPlot(acPlProgDlg, null);
 
                                     // We'll be plotting a single document
-                                    bool fl = true;
+                                    bool plotToFile = true;
                                     if (fileName == "")
                                     {
-                                        fl = false;
+                                        plotToFile = false;
                                     }
                                     // The value 1 is the copy count. The bool is true when
                                     // fileName is not empty, which sends output to that file.
-                                    acPlEng.BeginDocument(acPlInfo, document.Name, null, 1, fl, fileName);
+                                    acPlEng.BeginDocument(acPlInfo, document.Name, null, 1, plotToFile, fileName);
                                 }
                                 // Display information about the current plot
                                 acPlProgDlg.StatusMsgString =
